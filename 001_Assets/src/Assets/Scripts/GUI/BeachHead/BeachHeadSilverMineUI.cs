@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BeachHeadSilverMineUI : MonoBehaviour 
+{
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

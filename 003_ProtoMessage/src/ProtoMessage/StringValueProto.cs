@@ -1,0 +1,18 @@
+namespace myth
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="StringValueProto")]
+  public class StringValueProto : global::ProtoBuf.IExtensible
+  {
+    private string _value;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="value", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public string value
+    {
+      get { return _value; }
+      set { _value = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}
