@@ -40,7 +40,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::myth.MailBriefProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.MailBriefProto), instance.GetType());
         long num = instance.mailId;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt64(num, dest);
         string str = default(string);
         if (null != (str = instance.title))
@@ -49,10 +49,10 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
             global::ProtoBuf.ProtoWriter.WriteString(str, dest);
         }
         int num2 = instance.status;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num2, dest);
         bool flag = instance.hasReward;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteBoolean(flag, dest);
         global::ProtoBuf.ProtoWriter.AppendExtensionData(instance, dest);
     }
@@ -95,10 +95,10 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::myth.MailNumProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.MailNumProto), instance.GetType());
         int num = instance.totalNum;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         int num1 = instance.unreadNum;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num1, dest);
         global::ProtoBuf.ProtoWriter.AppendExtensionData(instance, dest);
     }
@@ -131,7 +131,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
         if(instance.GetType() != typeof(global::myth.MailProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.MailProto), instance.GetType());
         SubItemToken token = default(SubItemToken);
         long num = instance.mailId;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt64(num, dest);
         global::myth.MailContentProto content = default(global::myth.MailContentProto);
         if (null != (content = instance.content))
@@ -142,7 +142,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
             ProtoWriter.EndSubItem(token, dest);
         }
         int num1 = instance.status;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num1, dest);
         global::ProtoBuf.ProtoWriter.AppendExtensionData(instance, dest);
     }
@@ -250,15 +250,15 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::myth.EnterActivityStageProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.EnterActivityStageProto), instance.GetType());
         int num = instance.activityId;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         int num8 = instance.itemId;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num8, dest);
         int num1 = instance.helperId;
         if (num1 != default(int))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num1, dest);
         }
         global::ProtoBuf.ProtoWriter.AppendExtensionData(instance, dest);
@@ -296,10 +296,10 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
         if(instance.GetType() != typeof(global::myth.NormalActivityItemProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.NormalActivityItemProto), instance.GetType());
         SubItemToken token = default(SubItemToken);
         int num = instance.id;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         int num6 = instance.type;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num6, dest);
         string str = default(string);
         if (null != (str = instance.title) && str != "")
@@ -324,13 +324,13 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
         int num3 = instance.value1;
         if (num3 != default(int))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num3, dest);
         }
         int num4 = instance.value2;
         if (num4 != default(int))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num4, dest);
         }
         List<global::myth.VariableValueProto> exchangeItems = default(List<global::myth.VariableValueProto>);
@@ -343,7 +343,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
                 ProtoWriter.EndSubItem(token, dest);
             }
         bool flag1 = instance.gotten;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteBoolean(flag1, dest);
         global::ProtoBuf.ProtoWriter.AppendExtensionData(instance, dest);
     }
@@ -425,7 +425,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::myth.NormalActivityItemsProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.NormalActivityItemsProto), instance.GetType());
         int num = instance.id;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         List<global::myth.NormalActivityItemProto> items = default(List<global::myth.NormalActivityItemProto>);
         if (null != (items = instance.items))
@@ -476,12 +476,12 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
     {
         if(instance.GetType() != typeof(global::myth.NormalActivityProto)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.NormalActivityProto), instance.GetType());
         int num = instance.id;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+        global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         int num1 = instance.recommend;
         if (num1 != default(int))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num1, dest);
         }
         string str = default(string);
@@ -499,13 +499,13 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
         long num2 = instance.startTime;
         if (num2 != default(long))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(num2, dest);
         }
         long num3 = instance.endTime;
         if (num3 != default(long))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(num3, dest);
         }
         global::ProtoBuf.ProtoWriter.AppendExtensionData(instance, dest);

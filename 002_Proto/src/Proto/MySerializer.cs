@@ -79,7 +79,7 @@ public sealed partial class MySerializer : TypeModel
 		if ((object)instance.GetType() != typeof(global::myth.BattleMessageProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.BattleMessageProto), instance.GetType());
 		{
 			int num = instance.type;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
@@ -141,17 +141,17 @@ public sealed partial class MySerializer : TypeModel
 		if ((object)instance.GetType() != typeof(global::myth.ChangeCardProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.ChangeCardProto), instance.GetType());
 		{
 			int num = instance.slotId;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
 			int num = instance.fromCardId;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
 			int num = instance.toCardId;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		ProtoWriter.AppendExtensionData(instance, dest);
@@ -276,7 +276,7 @@ public sealed partial class MySerializer : TypeModel
 		if ((object)instance.GetType() != typeof(global::myth.BattleRoundProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.BattleRoundProto), instance.GetType());
 		{
 			int num = instance.round;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
@@ -396,7 +396,7 @@ public sealed partial class MySerializer : TypeModel
 		}
 		{
 			int num = instance.winner;
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		ProtoWriter.AppendExtensionData(instance, dest);
@@ -512,7 +512,7 @@ public sealed partial class MySerializer : TypeModel
 		}
 		{
 			bool num = instance.stimulated;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(num, dest);
 		}
 		ProtoWriter.AppendExtensionData(instance, dest);
@@ -579,17 +579,17 @@ public sealed partial class MySerializer : TypeModel
 		}
 		{
 			bool num = instance.stimulated;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(num, dest);
 		}
 		{
 			int num = instance.silver;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
 			int num = instance.rankExp;
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
@@ -688,17 +688,17 @@ public sealed partial class MySerializer : TypeModel
 		if ((object)instance.GetType() != typeof(global::myth.HegemonyBattleBoxProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.HegemonyBattleBoxProto), instance.GetType());
 		{
 			int num = instance.cardId;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
 			int num = instance.cardLevel;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
 			bool num = instance.isBig;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(num, dest);
 		}
 		ProtoWriter.AppendExtensionData(instance, dest);
@@ -759,14 +759,14 @@ public sealed partial class MySerializer : TypeModel
 		if ((object)instance.GetType() != typeof(global::myth.ItemProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::myth.ItemProto), instance.GetType());
 		{
 			int num = instance.id;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num, dest);
 		}
 		{
 			int num = instance.num;
 			if(num != default(int))
 			{
-				ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(num, dest);
 			}
 		}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using m = m_client_proto;
+using m = m_client;
 
 /// <summary>
 /// 各系统的花费及属性数据

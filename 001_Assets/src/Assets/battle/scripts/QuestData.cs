@@ -1,5 +1,5 @@
 using UnityEngine;
-using m;
+using m_client;
 
 public class QuestData {
     public string                       m_QuestName;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using m = m_client;
 
 
 public class SectionData

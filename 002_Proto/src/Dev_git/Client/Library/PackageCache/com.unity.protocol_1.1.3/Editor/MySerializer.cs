@@ -6,7 +6,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             }
             
             int num = instance.type;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num, dest);
             
             byte[] data = instance.data;
@@ -81,7 +81,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             }
             
             int num = instance.id;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num, dest);
             
             string value = instance.name;
@@ -96,7 +96,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             
             if (num2 != 0)
             {
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
 				ProtoBuf.ProtoWriter.WriteInt32(num2, dest);
             }
             
@@ -104,7 +104,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             
             if (num3 != 0)
             {
-				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, dest);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
 				ProtoBuf.ProtoWriter.WriteInt32(num3, dest);
             }
             
@@ -192,10 +192,10 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             }
             
             int num = instance.actorId;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num, dest);
             int num2 = instance.skillId;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num2, dest);
             
             ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible)instance, dest);
@@ -256,35 +256,35 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             }
             
             int num = instance.actorId;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num, dest);
             
             int num2 = instance.casterId;
             
             if (num2 != 0)
             {
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
 				ProtoBuf.ProtoWriter.WriteInt32(num2, dest);
             }
             
             int num3 = instance.type;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num3, dest);
             long num4 = instance.changeHp;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt64(num4, dest);
             long num5 = instance.curHp;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt64(num5, dest);
             int num6 = instance.skillId;
-			ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, dest);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
 			ProtoBuf.ProtoWriter.WriteInt32(num6, dest);
             
             int num7 = instance.hitPoint;
             
             if (num7 != 0)
             {
-				ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, dest);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest);
 				ProtoBuf.ProtoWriter.WriteInt32(num7, dest);
             }
             
@@ -429,7 +429,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
     protected override int GetKeyImpl(System.Type type) {
         return ((System.Collections.IList)knownTypes).IndexOf((object)type);
     }
-    protected internal override void Serialize(int key, object instance, ProtoBuf.ProtoWriter dest) {
+    protected override void Serialize(int key, object instance, ProtoBuf.ProtoWriter dest) {
         switch (key)
         {
             case 0:
@@ -931,7 +931,7 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             }
         }
     }
-    protected internal override object Deserialize(int key, object instance, ProtoBuf.ProtoReader source) {
+    protected override object Deserialize(int key, object instance, ProtoBuf.ProtoReader source) {
         switch (key)
         {
             case 0:

@@ -1,0 +1,11 @@
+namespace myth
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="BuyOracleCountChangeProto")]
+  public class BuyOracleCountChangeProto : global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}

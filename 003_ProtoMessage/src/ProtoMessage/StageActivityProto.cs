@@ -1,0 +1,32 @@
+namespace myth
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="StageActivityProto")]
+  public class StageActivityProto : global::ProtoBuf.IExtensible
+  {
+    private int _stageId;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="stageId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int stageId
+    {
+      get { return _stageId; }
+      set { _stageId = value; }
+    }
+    private StageCardDropMultipleProto _cardDropMultipleInfo = null;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="cardDropMultipleInfo", DataFormat = global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
+    public StageCardDropMultipleProto cardDropMultipleInfo
+    {
+      get { return _cardDropMultipleInfo; }
+      set { _cardDropMultipleInfo = value; }
+    }
+    private StageHalfEnergyProto _halfEnergyInfo = null;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="halfEnergyInfo", DataFormat = global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
+    public StageHalfEnergyProto halfEnergyInfo
+    {
+      get { return _halfEnergyInfo; }
+      set { _halfEnergyInfo = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}

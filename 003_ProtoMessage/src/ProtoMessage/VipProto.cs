@@ -1,0 +1,25 @@
+namespace myth
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="VipProto")]
+  public class VipProto : global::ProtoBuf.IExtensible
+  {
+    private int _level;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int level
+    {
+      get { return _level; }
+      set { _level = value; }
+    }
+    private int _exp;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name="exp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int exp
+    {
+      get { return _exp; }
+      set { _exp = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}
