@@ -14,6 +14,7 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
+        public bool active { get => go.active; set => go.active = value; }
 
         public Animation animation => go.GetComponent<Animation>();
         public ParticleEmitter particleEmitter => go.GetComponent<ParticleEmitter>();

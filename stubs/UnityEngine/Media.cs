@@ -161,6 +161,11 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
+    public struct RaycastHit
+    {
+        public Collider collider;
+    }
+
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }

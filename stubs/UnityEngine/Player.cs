@@ -68,7 +68,9 @@ namespace UnityEngine
                     string path = Next(ref line);
                     GameObject go = GameObject.Find(path);
                     if (go == null) { Out.WriteLine("error: no active object " + path); return true; }
-                    if (cmd == "click") go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+                    Collider col = go.GetComponent<Collider>();
+                    if (cmd == "click" && col != null && !col.enabled) Out.WriteLine("disabled: " + path);
+                    else if (cmd == "click") go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
                     else if (cmd == "send")
                     {
                         string method = Next(ref line);
