@@ -1,5 +1,4 @@
 using UnityEngine ;
-using Com.Game.Module ;
 
 public class TipsUI : MonoBehaviour {
 	public GameObject CardFullWnd ;

@@ -553,16 +553,16 @@ namespace GameServer
                     GiveItem(p, f.Key, f.Value);
         }
 
-        // Treasure item 2001..2004 from 5 fragments 1000..1003.
+        // An item made of others: ItemConfig.needItem "id:count" (seals 2001..2004 of 5 shards 1000..1003).
         void Compose(Player p, int itemId)
         {
-            int fragment = itemId - 1001;
-            if (fragment < 1000 || fragment > 1003 || p.ItemNum(fragment) < 5)
+            string[] need = (Config.Items.Find(i => i.id == itemId)?.needItem ?? "").Split(':');
+            if (need.Length != 2 || p.ItemNum(int.Parse(need[0])) < int.Parse(need[1]))
             {
                 p.Send(MessageType.S2C_ITEM_NUM_CHANGE, new VariableValueProto { id = itemId, value = p.ItemNum(itemId) });
                 return;
             }
-            GiveItem(p, fragment, -5);
+            GiveItem(p, int.Parse(need[0]), -int.Parse(need[1]));
             GiveItem(p, itemId, 1);
         }
 
@@ -989,7 +989,9 @@ namespace GameServer
             Card box = win && tokens == 3 ? q.LeaderCard : null;
             HegemonyBattleResultProto reply = new HegemonyBattleResultProto
             {
-                battleResult = result, stimulated = tokens == 3, silver = win ? 100 * q.Level * tokens : 0, rankExp = win ? 10 * tokens : 0,
+                // as PVPUI shows a foe: its team's power times its rank's factor (rank exp) and silverFactor
+                battleResult = result, stimulated = tokens == 3, silver = win ? (int)(q.Power * Config.Rank(q.RankLv).silverFactor) : 0,
+                rankExp = win ? (int)(q.Power * Config.Rank(q.RankLv).factor) : 0,
                 box = box != null ? new HegemonyBattleBoxProto { cardId = box.Id, cardLevel = 1, isBig = true } : null,
             };
             p.Send(MessageType.S2C_PVP_RESULT, reply);
@@ -1000,9 +1002,9 @@ namespace GameServer
             p.Send(MessageType.S2C_PVP_TARGET_STATUS_CHANGE, new VariableValueProto { id = slot, value = 1 });
             Silver(p, reply.silver);
             p.RankExp += reply.rankExp;
-            if (p.RankExp >= 100 * p.RankLv)
+            if (p.RankLv < Config.Ranks.Count && p.RankExp >= Config.Rank(p.RankLv).exp)
             {
-                p.RankExp -= 100 * p.RankLv;
+                p.RankExp -= Config.Rank(p.RankLv).exp;
                 p.RankLv++;
             }
             p.Send(MessageType.S2C_RANK_EXP_CHANGE, Int(p.RankExp));
@@ -1047,13 +1049,13 @@ namespace GameServer
             p.Send(MessageType.S2C_PVP_REFRESH_COUNT_CHANGE, new CountChangeProto { count = p.RefreshCount, lastday = p.RefreshDay });
         }
 
-        // Daily pay of 1000 silver a rank level. PvpGetpay hands HegemonyGetPayProto.silver to SilverChange, so it carries the new total.
+        // Daily pay: the rank's silver (PvpConfig). PvpGetpay hands HegemonyGetPayProto.silver to SilverChange, so it carries the new total.
         void PvpPay(Player p)
         {
             if (p.PayDay < Player.Today)
             {
                 p.PayDay = Player.Today;
-                p.Silver += 1000 * p.RankLv;
+                p.Silver += Config.Rank(p.RankLv).silver;
             }
             p.Send(MessageType.S2C_PVP_PAY, new HegemonyGetPayProto { lastHegemonyPayDay = p.PayDay, silver = (int)p.Silver, gold = 0 });
         }

@@ -25,6 +25,12 @@ namespace GameServer
         public static List<tpcostsConfig> EnergyCosts = Load<tpcostsConfig>();
         public static List<pvpcostsConfig> PvpCosts = Load<pvpcostsConfig>();
         public static List<othersConfig> Others = Load<othersConfig>();
+        public static List<LevelConfig> Levels = Load<LevelConfig>();
+        public static List<ItemConfig> Items = Load<ItemConfig>();
+        public static List<PvpConfig> Ranks = Load<PvpConfig>();
+
+        // A PVP rank's row (PvpConfig, position = rank - 1), the top one past the table.
+        public static PvpConfig Rank(int rank) => Ranks[Math.Clamp(rank, 1, Ranks.Count) - 1];
 
         public static CardDataConfig Card(int id) => Cards.FirstOrDefault(c => c.id == id);
 
@@ -144,10 +150,10 @@ namespace GameServer
         // The day number the client uses (PVPUI: hours + 8, over 24).
         public static int Today => (int)(Now / 1000d / 3600d + 8d) / 24;
 
-        // The player level table (the client's LevelData holds the same numbers).
-        public static int NeedExp(int level) => 100 * level;
+        // The player level table (LevelConfig, position = level - 1, as the client's LevelManager); the top level has no next.
+        public static int NeedExp(int level) => level >= 1 && level < Config.Levels.Count ? Config.Levels[level - 1].needExp : int.MaxValue;
 
-        public static int MaxEnergy(int level) => 50 + 2 * level;
+        public static int MaxEnergy(int level) => Config.Levels[Math.Clamp(level, 1, Config.Levels.Count) - 1].maxEnergy;
 
         public Card GetCard(int instId) => Cards.FirstOrDefault(c => c.InstId == instId);
 

@@ -115,7 +115,7 @@ public class ItemUI : CommonUI, IObserver
 	private IEnumerator DoClose()
 	{
 		yield return StartCoroutine(ClearPanelList());
-		Globals.Instance.GUIListener.OnMainPageShow(UIMainPage.MainPageType.MPT_MainPage, bShow: false);
+		Globals.Instance.GUIListener.OnMainPageShow(UIMainPage.MainPageType.MPT_MainPage, false);
 	}
 
 	public void OnDestroy()
@@ -128,7 +128,7 @@ public class ItemUI : CommonUI, IObserver
 	{
 		if (m_OnCommonUIClose != null)
 		{
-			m_OnCommonUIClose(obj: true);
+			m_OnCommonUIClose(true);
 		}
 	}
 
@@ -148,6 +148,6 @@ public class ItemUI : CommonUI, IObserver
 
 	public void OnExplodeBtnClick()
 	{
-		Globals.Instance.GUIListener.OnCardBagUIShow(CardBagUI.BagType.BT_ExplodeCard, bZhuanHuanCardMode: false);
+		Globals.Instance.GUIListener.OnCardBagUIShow(CardBagUI.BagType.BT_ExplodeCard, false);
 	}
 }

@@ -92,7 +92,7 @@ public class LevelupUI : CommonUI
 	{
 		if (m_OnCommonUIClose != null)
 		{
-			m_OnCommonUIClose(obj: true);
+			m_OnCommonUIClose(true);
 		}
 	}
 

@@ -254,4 +254,46 @@ namespace m_client
         [ProtoMember(2)] public string name { get; set; } = "";
         [ProtoMember(3)] public float Value { get; set; }
     }
+
+    // The player level table (LevelManager): one row a level, from 1.
+    [ProtoContract]
+    public class LevelConfig
+    {
+        [ProtoMember(1)] public int level { get; set; }
+        [ProtoMember(2)] public int maxEnergy { get; set; }
+        [ProtoMember(3)] public int needExp { get; set; }
+        [ProtoMember(4)] public int leaderShip { get; set; }
+        [ProtoMember(5)] public int baseSlots { get; set; }
+        [ProtoMember(6)] public int barrackSlotNum { get; set; }
+        [ProtoMember(7)] public int ordnanceSlotNum { get; set; }
+        [ProtoMember(8)] public int councilSlotNum { get; set; }
+        [ProtoMember(9)] public int wallSlotNum { get; set; }
+        [ProtoMember(10)] public int mineSlotNum { get; set; }
+    }
+
+    // Items (ItemManager); needItem "id:count" for an item composed of others, else empty.
+    [ProtoContract]
+    public class ItemConfig
+    {
+        [ProtoMember(1)] public int id { get; set; }
+        [ProtoMember(2)] public string name { get; set; } = "";
+        [ProtoMember(3)] public string desc { get; set; } = "";
+        [ProtoMember(4)] public string icon { get; set; } = "";
+        [ProtoMember(5)] public string needItem { get; set; } = "";
+    }
+
+    // The PVP ranks (PVPManager): one row a rank, from 1.
+    [ProtoContract]
+    public class PvpConfig
+    {
+        [ProtoMember(1)] public int rank { get; set; }
+        [ProtoMember(2)] public string title { get; set; } = "";
+        [ProtoMember(3)] public int exp { get; set; }
+        [ProtoMember(4)] public int silver { get; set; }
+        [ProtoMember(5)] public int gold { get; set; }
+        [ProtoMember(6)] public float upAttack { get; set; }
+        [ProtoMember(7)] public float upLife { get; set; }
+        [ProtoMember(8)] public float factor { get; set; }
+        [ProtoMember(9)] public float silverFactor { get; set; }
+    }
 }

@@ -12,6 +12,7 @@ public class ItemBeachHeadSelectCard : MonoBehaviour
 
     public UICheckbox checkBox;
 
+    public enum ItemState { IS_CanSelect = (int)BeachHeadBuild.CardState.CS_Normal, IS_Selected = (int)BeachHeadBuild.CardState.CS_Selected, IS_InTeam = (int)BeachHeadBuild.SlotState.SS_FullBuild, IS_CanNotSelect = (int)BeachHeadBuild.SlotState.SS_NoBuild }
     public int m_ItemState = (-1);
     public int m_CardInstID;
 

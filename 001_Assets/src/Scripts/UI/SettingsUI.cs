@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using PMMessage;
 using PMProtocol;
 using UnityEngine;
 

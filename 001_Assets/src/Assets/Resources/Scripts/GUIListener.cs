@@ -508,7 +508,7 @@ public class GUIListener : MonoBehaviour
 	}
 	
 	//打开卡包界面
-	public void OnCardBagUIShow(CardBagUI.BagType type, bool bNewGuide)
+	public void OnCardBagUIShow(CardBagUI.BagType type, bool bNewGuide = false)
 	{
 		StartCoroutine(DoOnCardBagUIShow(type, bNewGuide));
 	}
@@ -679,7 +679,7 @@ public class GUIListener : MonoBehaviour
 		}
 	}
 	
-	public void OnCardLevelupUIShow(int instID, List<int> cardList)
+	public void OnCardLevelupUIShow(int instID = -1, List<int> cardList = null)
 	{
 		StartCoroutine(DoOnCardLevelupUIShow(instID, cardList));
 	}
@@ -748,7 +748,7 @@ public class GUIListener : MonoBehaviour
 		}
 	}
 
-	public void OnCardZhuanUIShow(int instID)
+	public void OnCardZhuanUIShow(int instID = -1)
 	{
 		StartCoroutine(DoOnCardZhuanUIShow(instID));
 	}

@@ -1,4 +1,3 @@
-using PMCommon;
 using UnityEngine;
 
 /// <summary>

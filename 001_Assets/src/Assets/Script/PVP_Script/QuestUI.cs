@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using PMCommon;
 using UnityEngine;
 
 /// <summary>

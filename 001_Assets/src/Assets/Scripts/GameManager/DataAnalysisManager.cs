@@ -89,7 +89,7 @@ public class DataAnalysisManager : MonoBehaviour {
     #endregion    
 
 
-    public void CollectData(DataAnalysisType type, string[] args = null)
+    public void CollectData(DataAnalysisType type, params string[] args)
     {
         
         Dictionary<string, string> dict = new Dictionary<string, string>();

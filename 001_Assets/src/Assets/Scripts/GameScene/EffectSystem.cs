@@ -83,7 +83,7 @@ public class EffectSystem : MonoBehaviour
 		}
 	}
 	
-	public EffectSystem.ParticleEffect PlayParticleEffect_Test(GameObject particle, Vector3 pos, Quaternion rot, bool bFixed)
+	public EffectSystem.ParticleEffect PlayParticleEffect_Test(GameObject particle, Vector3 pos, Quaternion rot, bool bFixed = false)
 	{
 		if (particle == null)
 		{
@@ -109,7 +109,7 @@ public class EffectSystem : MonoBehaviour
 		return particleEffect;
 	}
 	
-	public EffectSystem.ParticleEffect PlayParticleEffect(ParticleData pd, Vector3 pos, Quaternion rot, bool bFixed)
+	public EffectSystem.ParticleEffect PlayParticleEffect(ParticleData pd, Vector3 pos, Quaternion rot, bool bFixed = false)
 	{
 		if (!pd.particle)
 		{

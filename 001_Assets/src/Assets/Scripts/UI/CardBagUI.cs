@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PMNetwork;
 
 public class CardBagUI : CommonUI, IObserver
 {
@@ -11,7 +10,7 @@ public class CardBagUI : CommonUI, IObserver
 		BT_SelectMember,
 		BT_Jiangxin,
 		BT_SellCard,
-        BT_ExplodeCard
+        BT_ExplodeCard, BT_SandBox = BT_SelectMainCard
 	}
 	
 	public GameObject  CardScrollList;

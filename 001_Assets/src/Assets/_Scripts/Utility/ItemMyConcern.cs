@@ -1,4 +1,3 @@
-using PMPacketHandlers;
 using UnityEngine;
 
 public class ItemMyConcern : MonoBehaviour

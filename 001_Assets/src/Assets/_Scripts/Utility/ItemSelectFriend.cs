@@ -1,4 +1,3 @@
-using PMPacketHandlers;
 using UnityEngine;
 
 public class ItemSelectFriend : MonoBehaviour

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using myth;
 using ProjectM.Network;
 using ProjectM;
-using Network;
 
 namespace ProjectM.NetworkAPI
 {

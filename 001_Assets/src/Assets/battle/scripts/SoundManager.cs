@@ -34,7 +34,7 @@ public class SoundManager : MonoBehaviour {
 	void Start(){
 	}
 
-	public AudioSource PlayAudioClip(AudioClip clip, Transform trans, float volume, bool loopMode)
+	public AudioSource PlayAudioClip(AudioClip clip, Transform trans = null, float volume = 1, bool loopMode = false)
 	{
         AudioSource source = null;
 		if (!bSoundClosed) {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using myth;
-using myth.net;
 
 public class BattleSceneUI : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PMNetwork;
 /// <summary> 延迟显示battleresult并且等待淡出的UI界面 </summary>
 public class BattleResultUI : MonoBehaviour 
 {

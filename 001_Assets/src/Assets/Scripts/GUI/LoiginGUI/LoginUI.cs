@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using MSGCommon;
 using anysdk;
 
 public class LoginUI : MonoBehaviour, ILoginCallbackInterface

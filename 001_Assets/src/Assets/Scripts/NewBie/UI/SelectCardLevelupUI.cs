@@ -7,6 +7,7 @@ public class SelectCardLevelupUI : CommonUI
     public enum SelectCardFromType
     {
         CardLevelup = 0, //升级
+        CardUpgrade = CardLevelup, //升级 (the name ItemCardLevelup uses)
         CardZhuan = 1  //转换
     };
     //entry ui type

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.galredex.shanghai;
 
 public class ItemConquer : MonoBehaviour {
 

@@ -43,7 +43,7 @@ public class GetCardBtnInfo : MonoBehaviour
         }
         else if(m_Type == 4)
         {
-            Globals.Instance.GUIListener.OnCardZhuanUIShow(CardTypeZhuanUI.NORMAL);
+            Globals.Instance.GUIListener.OnCardZhuanUIShow((int)CardTypeZhuanUI.NORMAL);
         }
 
         Globals.Instance.GUIListener.OnSingleCardUIShow(false);

@@ -59,7 +59,7 @@ public class IntroduceUI : MonoBehaviour
         {
             if (pageIndex == 2 || pageIndex == 4)
             {
-                Globals.Instance.GUIListener.onIntroduceUIShow(false,ONLY_SHOW_UI.CLOSE);
+                Globals.Instance.GUIListener.onIntroduceUIShow(false,(int)ONLY_SHOW_UI.CLOSE);
                 Globals.Instance.GUIListener.newGuideUI.OnStep();
                 Utility.DebugLog(" introduce over pageindex  = " + pageIndex,this);
                 return;

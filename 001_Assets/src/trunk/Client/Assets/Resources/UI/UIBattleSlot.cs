@@ -1,10 +1,5 @@
 using UnityEngine;
-using Mario2D.Battle;
 
-using Com.Proto;
-using Com.Game.Module ;
-using Com.Game.Data ;
-using Mario2D.Battle.Logic;
 
 public class UIBattleSlot : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using com.galredex.shanghai;
 
 /// <summary>
 /// 道具碎片信息数据结构

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using com.galredex.shanghai;
 
 public class ItemDrawCard : MonoBehaviour
 {
