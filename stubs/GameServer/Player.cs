@@ -119,7 +119,7 @@ namespace GameServer
         public int Id;
         public string Name;
         public Session Session;
-        public int Gold1, Gold2, Energy, Token = 10, Level = 1, Exp, RankLv = 1, RankExp, MaxPower, GuideStep;
+        public int Gold1, Gold2, Energy, Token = 3, Level = 1, Exp, RankLv = 1, RankExp, MaxPower, GuideStep;
         public long Silver, EnergyTime;
         public List<Card> Cards = new List<Card>();
         public Dictionary<int, int> Items = new Dictionary<int, int>();

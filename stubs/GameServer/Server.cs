@@ -28,7 +28,8 @@ namespace GameServer
             tcp = new TcpListener(IPAddress.Loopback, tcpPort);
             http.Start();
             tcp.Start();
-            Game = new Game(this);
+            if (Game == null)
+                Game = new Game(this); // a restart keeps the accounts and players
             Accept(http, ServeHttp);
             Accept(tcp, ServeGame);
             return this;
@@ -135,6 +136,13 @@ namespace GameServer
             return form;
         }
 
+        // All the answers to one request go out together, so that the client gets them in one frame.
+        void FlushAll()
+        {
+            foreach (Session s in Game.Sessions)
+                s.Flush();
+        }
+
         // The game connection: each request is handled whole, under the game's lock, and answered on the same connection.
         void ServeGame(TcpClient c)
         {
@@ -151,6 +159,7 @@ namespace GameServer
                     lock (Game)
                     {
                         Game.Handle(session, msg);
+                        FlushAll();
                     }
                 }
             }
@@ -160,6 +169,7 @@ namespace GameServer
             lock (Game)
             {
                 Game.Disconnect(session);
+                FlushAll();
             }
             session.Close();
         }
@@ -170,6 +180,7 @@ namespace GameServer
         public readonly TcpClient Tcp;
         public readonly NetworkStream Stream;
         public Account Account;
+        readonly MemoryStream pending = new MemoryStream();
 
         public Session(TcpClient tcp)
         {
@@ -181,13 +192,19 @@ namespace GameServer
 
         public void Send(int type, ProtoBuf.IExtensible data)
         {
+            Client.Write(pending, new ProtoMessage(type, data));
+        }
+
+        public void Flush()
+        {
             try
             {
-                Client.Write(Stream, new ProtoMessage(type, data));
+                Stream.Write(pending.GetBuffer(), 0, (int)pending.Length);
             }
             catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
             }
+            pending.SetLength(0);
         }
 
         public void Send(MessageType type, ProtoBuf.IExtensible data = null)

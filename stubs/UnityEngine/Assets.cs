@@ -274,6 +274,8 @@ namespace UnityEngine
                 if (type == typeof(Color)) return new Color(F(0), F(1), F(2), F(3));
                 return new Rect(F(0), F(1), F(2), F(3));
             }
+            FieldInfo named = type.IsClass ? type.GetField("name") : null;  // a plain class known by its name (UIAtlas.Sprite)
+            if (named != null && named.FieldType == typeof(string)) { object o = Activator.CreateInstance(type); named.SetValue(o, v); return o; }
             return Convert.ChangeType(v, type, inv);
         }
 
@@ -283,6 +285,7 @@ namespace UnityEngine
             {
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                 Type t = f.FieldType;
+                if (GameScript(t.IsArray ? t.GetElementType() : t)) continue;  // a game script is wired by the code, never a placeholder
                 if (typeof(Object).IsAssignableFrom(t))
                 {
                     if (!(f.GetValue(c) as Object)) f.SetValue(c, Blank(c.gameObject, f.Name, t));
@@ -294,6 +297,8 @@ namespace UnityEngine
                 }
             }
         }
+
+        static bool GameScript(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly.GetName().Name != "UnityEngine" && t.Assembly.GetName().Name != "Plugins";
 
         static Object Blank(GameObject owner, string name, Type type)
         {

@@ -59,7 +59,7 @@ namespace UnityEngine
                 case "quit": return false;
                 case "show": Out.Write(Screen()); return true;
                 case "wait":
-                    if (float.TryParse(line, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s)) RunFor(s);
+                    if (float.TryParse(line, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s)) { RunFor(s); Settle(); }
                     else Out.WriteLine("error: wait <seconds>");
                     return true;
                 case "click":

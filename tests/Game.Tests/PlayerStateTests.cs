@@ -24,8 +24,7 @@ public class PlayerStateTests : IDisposable
     public PlayerStateTests()
     {
         UnityEngine.Player.Reset();
-        new GameObject("Anchor");
-        new GameObject("Globals").AddComponent<Globals>();
+        FirstScene.Load();
         actor = Globals.Instance.PlayerManager.GetMainPlayer();
     }
 
