@@ -112,20 +112,20 @@ namespace UnityEngine
             return false;
         }
 
-        internal static string TextOf(GameObject go)
+        internal static string TextOf(GameObject go, string member = "text")
         {
             foreach (Component c in go.components)
             {
                 if (c.destroyed) continue;
-                PropertyInfo p = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
+                PropertyInfo p = c.GetType().GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
                 object v = p != null && p.PropertyType == typeof(string) && p.CanRead && p.GetIndexParameters().Length == 0 ? p.GetValue(c)
-                    : c.GetType().GetField("text", BindingFlags.Public | BindingFlags.Instance)?.GetValue(c);
+                    : c.GetType().GetField(member, BindingFlags.Public | BindingFlags.Instance)?.GetValue(c);
                 if (v is string s && s.Length > 0) return s;
             }
             return null;
         }
 
-        // The screen: each active object as an indented tree of names, with the text of any component that has one.
+        // The screen: each active object as an indented tree of names, with the text of any component that has one, else its sprite's name.
         public string Screen()
         {
             var sb = new StringBuilder();
@@ -139,6 +139,7 @@ namespace UnityEngine
             string text = TextOf(g);
             sb.Append(' ', depth * 2).Append(g.name);
             if (text != null) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
+            else if (TextOf(g, "spriteName") is string sprite) sb.Append(" [").Append(sprite).Append(']');
             sb.Append('\n');
             foreach (Transform c in g.transform.children.ToArray()) Print(c.go, depth + 1, sb);
         }
