@@ -1,88 +1,11 @@
-using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
-using Player = UnityEngine.Player;
 using Xunit;
 
-// The start (example/): the first scene loaded by FirstScene, the server stand-in in-process on free ports, the jobs J1-J4
-// driven with the player's commands.
-[Collection("Client")]
-public class StartTests : IDisposable
+// The start (example/): jobs J1-J4 from the first scene, and the tips of their error paths.
+public class StartTests : JobTest
 {
-    private Server server = new Server().Start(0, 0);
-    private Player player;
-
-    public StartTests()
-    {
-        Load("127.0.0.1:" + server.HttpPort);
-    }
-
-    public void Dispose()
-    {
-        FirstScene.Quit();
-        Player.Reset();
-        server.Stop();
-    }
-
-    // A fresh scene; PlayerPrefs (in memory) are kept for a next start on the same device, else new.
-    private void Load(string url, bool sameDevice = false)
-    {
-        FirstScene.Quit();
-        Player.Reset();
-        while (ProjectM.Network.Client.Instance.Receive() != null)
-        {
-        }
-        if (!sameDevice)
-            PlayerPrefs.FilePath = null;
-        Debug.Out = TextWriter.Null;
-        FirstScene.Load(url);
-        player = FirstScene.NewPlayer();
-        player.Out = TextWriter.Null;
-        player.Settle();
-    }
-
-    private void Do(params string[] lines)
-    {
-        foreach (string line in lines)
-            FirstScene.Run(player, line);
-    }
-
-    private static string Text(string path)
-    {
-        GameObject go = GameObject.Find(path);
-        Assert.True(go != null, "no active " + path);
-        return go.GetComponent<UILabel>().text;
-    }
-
-    private static string Lang(int id)
-    {
-        return Globals.Instance.LangManager.GetString(id);
-    }
-
-    private static PlayerPropertyMain Main()
-    {
-        return Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_mainPro;
-    }
-
-    private GameServer.Player ServerPlayer()
-    {
-        lock (server.Game)
-            return server.Game.Sessions.Select(s => s.Player).First(p => p != null);
-    }
-
-    private void Register(string name, string password)
-    {
-        Do("click PanelLogin/SignInBtn", "type PanelSignIn/ID " + name, "type PanelSignIn/Password " + password, "click PanelSignIn/OKBtn");
-    }
-
-    // J1 by the AnySDK stand-in and the enter button, then J2 with the given starting card and name.
-    private void CreateCharacter(string card, string name)
-    {
-        Do("click LoginUI/EnterGameBtn", "click " + card, "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn");
-    }
-
     [Fact]
     public void J1_LogsInWithARegisteredAccountOnTheChosenServer()
     {
