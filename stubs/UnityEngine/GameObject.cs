@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: GameObject (components, active state, Find) and Transform (the object tree).
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -136,7 +137,10 @@ namespace UnityEngine
         }
 
         // Active objects by name, or by path "A/B" (a leading '/' asks for a root).
-        public static GameObject Find(string name)
+        public static GameObject Find(string name) => FindAll(name).FirstOrDefault();
+
+        // Every active object at that name or path, in the scene's order.
+        internal static IEnumerable<GameObject> FindAll(string name)
         {
             string[] parts = name.Trim('/').Split('/');
             foreach (GameObject g in Scene.LiveObjects())
@@ -149,9 +153,8 @@ namespace UnityEngine
                     t = t.parentT;
                     if (t == null || t.go.name != parts[i]) break;
                 }
-                if (i < 0 && (!name.StartsWith("/") || t.parentT == null)) return g;
+                if (i < 0 && (!name.StartsWith("/") || t.parentT == null)) yield return g;
             }
-            return null;
         }
     }
 

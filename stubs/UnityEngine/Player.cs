@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the player (frames at a fixed step, typed commands, the screen as text), Time, Debug, Input, Screen, Application, SystemInfo.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -9,6 +10,7 @@ using System.Text;
 namespace UnityEngine
 {
     // Commands, one a line: click <object> | send <object> <method> [arg] | type <object> <text> | wait <seconds> | show | quit.
+    // <object>: a name or a path Parent/Child, quoted when it has blanks; path#n picks the n-th (from 0) object at that path.
     // <object> is a name or a path Parent/Child among active objects ("quoted" when it has spaces).
     public class Player
     {
@@ -66,7 +68,7 @@ namespace UnityEngine
                 case "send":
                 case "type":
                     string path = Next(ref line);
-                    GameObject go = GameObject.Find(path);
+                    GameObject go = Find(path);
                     if (go == null) { Out.WriteLine("error: no active object " + path); return true; }
                     Collider col = go.GetComponent<Collider>();
                     if (cmd == "click" && col != null && !col.enabled) Out.WriteLine("disabled: " + path);
@@ -95,7 +97,15 @@ namespace UnityEngine
             return word;
         }
 
-        static string Unquote(string s) => s.Length >= 2 && s[0] == '"' && s[s.Length - 1] == '"' ? s.Substring(1, s.Length - 2) : s;
+        // An object by name or path; "path#n" is the n-th (from 0) of the objects at that path, e.g. the rows of a list.
+        static GameObject Find(string path)
+        {
+            int hash = path.LastIndexOf('#');
+            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out int n)) return GameObject.Find(path);
+            return GameObject.FindAll(path.Substring(0, hash)).ElementAtOrDefault(n);
+        }
+
+                static string Unquote(string s) => s.Length >= 2 && s[0] == '"' && s[s.Length - 1] == '"' ? s.Substring(1, s.Length - 2) : s;
 
         // Sets the text of the object's input: the first component with a writable string "text" (one named like an input first).
         static bool SetText(GameObject go, string text)
