@@ -291,7 +291,7 @@ namespace GameServer
             int today = Player.Today;
             if (p.LastLoginDay != today)
             {
-                // consecutive days restart after a gap or a full loginGiftConfig week; the accumulated count runs to adduploginGiftConfig's end
+                // consecutive days restart after a gap or after loginGiftConfig's last day; the accumulated count runs to adduploginGiftConfig's end
                 bool next = p.LastLoginDay == today - 1 && p.ConsNum < Config.LoginGifts.Count;
                 p.ConsNum = next ? p.ConsNum + 1 : 1;
                 p.ConsFlag = next ? p.ConsFlag : 0;

@@ -38,7 +38,7 @@ public class GlobalsTests
         Assert.Equal(3, g.StageManager.GetStageDataBySectionID(1).Count);
         Assert.Equal("Rebel Chief", g.StageManager.GetActStageData(1).StageName);
         Assert.Equal(1000, g.QuestManager.GetQuestData(1).m_RewardSilver);
-        Assert.Equal(7, g.ActiveManager.m_ContSignData.Count);
+        Assert.Equal(5, g.ActiveManager.m_ContSignData.Count);
         Assert.Equal(30, g.ActiveManager.m_AccuLoginGiftData.Length);
         Assert.Equal("Battle", g.HelpManager.GetHelpData(1).m_title);
         Assert.Equal(60, g.OtherDataManager.GetVipData(12).m_MaxSlot);
