@@ -82,4 +82,14 @@ public abstract class JobTest : IDisposable
     {
         Do("click LoginUI/EnterGameBtn", "click " + card, "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn");
     }
+
+    // A click on the n-th active row (from 0) of a list whose rows the game makes from one prefab, so they share a name.
+    protected void ClickRow(string list, int n)
+    {
+        GameObject row = GameObject.Find(list).transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ElementAt(n);
+        Collider col = row.GetComponent<Collider>();
+        if (col == null || col.enabled)
+            row.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        player.Settle();
+    }
 }
