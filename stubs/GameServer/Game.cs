@@ -525,7 +525,9 @@ namespace GameServer
             if (c == null || mats == null || c.Level < c.Data.maxLvl || Config.Card(c.Data.zhuanTarget) == null) { p.Send(MessageType.S2C_SILVER_CHANGE, Int((int)p.Silver)); return; }
             string[] needCard = (c.Data.needCard ?? "").Split(':');
             string[] needItem = (c.Data.needItem ?? "").Split(':');
-            List<Card> used = needCard.Length == 2 ? mats.Where(x => x.Id == int.Parse(needCard[0])).Take(int.Parse(needCard[1])).ToList() : new List<Card>();
+            // CardZhuanUI names one card of each kind; the rest of the count comes from the other spare cards of that kind
+            List<Card> used = needCard.Length == 2 ? p.Cards.Where(x => x.Id == int.Parse(needCard[0]) && x != c && !p.Slots.ContainsValue(x.InstId) && !p.InBuilding(x.InstId))
+                .OrderBy(x => mats.Contains(x) ? 0 : 1).Take(int.Parse(needCard[1])).ToList() : new List<Card>();
             if ((needCard.Length == 2 && used.Count < int.Parse(needCard[1])) || (needItem.Length == 2 && p.ItemNum(int.Parse(needItem[0])) < int.Parse(needItem[1]))) { p.Send(MessageType.S2C_CARD_LEVEL_EXPERIENCE_CHANGE, LevelExp(c)); return; }
             foreach (Card m in used)
                 RemoveCard(p, m);
@@ -582,7 +584,7 @@ namespace GameServer
             {
                 Card c = p.AddCard(pool[random.Next(pool.Count)].id, 1);
                 cards.Add(c);
-                drawn.cards.Add(new VariableValueProto { id = c.Id, value = c.InstId });
+                drawn.cards.Add(new VariableValueProto { id = c.Id, value = c.Level }); // SingleCardUI shows value as the level
             }
             p.Send(MessageType.S2C_CARD_DRAWED, drawn);
             foreach (Card c in cards)
