@@ -162,8 +162,7 @@ public class CardBagTests : JobTest
     {
         CreateCharacter("Card0", "Sunce"); // the Spearman and Recruits: their transforms need no items, so they are not listed
         Give(1004);                         // an Archer: 3 stars, 3 Shard III (item 1002)
-        Globals.Instance.GUIListener.OnExplodeCardUIShow(CardBagUI.BagType.BT_ExplodeCard, false); // the items page's ExplodeBtn (J11)
-        Do("wait 1", "click ExplodeCardWnd/OkBtn");
+        Do("click Panel-FuncBtn/Wnd/ItemBtn", "wait 1", "click ItemUI(Clone)/ExplodeBtn", "wait 1", "click ExplodeCardWnd/OkBtn");
         Assert.Equal(Lang(220), Text("TipsUI(Clone)/Desc"));
         Do("click SilverLessWnd/ReturnBtn");
         Assert.Single(Rows());
