@@ -21,6 +21,7 @@ namespace GameServer
         readonly Dictionary<string, Account> logins = new Dictionary<string, Account>();
         readonly Dictionary<string, long> loginExpire = new Dictionary<string, long>();
         readonly List<Player> players = new List<Player>();
+        public IEnumerable<Player> Players => players;
         int nextUser = 1001, nextPlayer = 1;
         long nextMail = 1;
 
@@ -308,6 +309,8 @@ namespace GameServer
             s.Send(MessageType.S2C_ENTER_GAME, new EnterGameRetProto { result = 0, errmsg = "", enterGameChar = CharProto(p) });
             s.Send(MessageType.S2C_SYNC_SERVER_TIME_2_CLIENT, new LongValueProto { value = Player.Now });
             s.Send(MessageType.S2C_FRIEND_INIT, Briefs(p, p.Concerns.Select(Find).Where(q => q != null)));
+            foreach (Player q in players.Where(q => q.Session != null && q != p && q.Concerns.Contains(p.Id) && p.Concerns.Contains(q.Id)))
+                s.Send(MessageType.S2C_FRIEND_ON, Int(q.Id)); // friends already online
             s.Send(MessageType.S2C_STRANGERS_INIT, Briefs(p, players.Where(q => q != p && !p.Concerns.Contains(q.Id)).OrderBy(q => Math.Abs(q.Level - p.Level)).Take(10)));
             s.Send(MessageType.S2C_MAIL_NUM, MailNum(p));
             foreach (NoteProto note in p.Notes)
@@ -918,6 +921,7 @@ namespace GameServer
             else
             {
                 p.Send(MessageType.S2C_CONCERN_INIT, Briefs(p, new[] { q }));
+                SendNote(p, id); // "followed you", so q can follow back
             }
         }
 
