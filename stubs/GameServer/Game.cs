@@ -1006,13 +1006,15 @@ namespace GameServer
             p.Send(MessageType.S2C_PVP_TARGET_STATUS_CHANGE, new VariableValueProto { id = slot, value = 1 });
             Silver(p, reply.silver);
             p.RankExp += reply.rankExp;
+            int rank = p.RankLv;
             if (p.RankLv < Config.Ranks.Count && p.RankExp >= Config.Rank(p.RankLv).exp)
             {
                 p.RankExp -= Config.Rank(p.RankLv).exp;
                 p.RankLv++;
             }
             p.Send(MessageType.S2C_RANK_EXP_CHANGE, Int(p.RankExp));
-            p.Send(MessageType.S2C_RANK_LEVEL_CHANGE, Int(p.RankLv));
+            if (p.RankLv != rank)
+                p.Send(MessageType.S2C_RANK_LEVEL_CHANGE, Int(p.RankLv)); // a rank-up (PVPUI shares it)
             if (box != null)
                 GiveCard(p, box.Id, 1);
         }
@@ -1053,15 +1055,13 @@ namespace GameServer
             p.Send(MessageType.S2C_PVP_REFRESH_COUNT_CHANGE, new CountChangeProto { count = p.RefreshCount, lastday = p.RefreshDay });
         }
 
-        // Daily pay: the rank's silver (PvpConfig). PvpGetpay hands HegemonyGetPayProto.silver to SilverChange, so it carries the new total.
+        // Daily pay: the rank's silver (PvpConfig), once a day; PvpGetpay adds it and shows it.
         void PvpPay(Player p)
         {
-            if (p.PayDay < Player.Today)
-            {
-                p.PayDay = Player.Today;
-                p.Silver += Config.Rank(p.RankLv).silver;
-            }
-            p.Send(MessageType.S2C_PVP_PAY, new HegemonyGetPayProto { lastHegemonyPayDay = p.PayDay, silver = (int)p.Silver, gold = 0 });
+            if (p.PayDay >= Player.Today) { p.Send(MessageType.S2C_SILVER_CHANGE, Int((int)p.Silver)); return; }
+            p.PayDay = Player.Today;
+            p.Silver += Config.Rank(p.RankLv).silver;
+            p.Send(MessageType.S2C_PVP_PAY, new HegemonyGetPayProto { lastHegemonyPayDay = p.PayDay, silver = Config.Rank(p.RankLv).silver, gold = 0 });
         }
 
         // Tokens up to num at 20 gold each (PVPUI.DoConfirm).

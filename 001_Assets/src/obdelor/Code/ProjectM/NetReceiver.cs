@@ -983,7 +983,7 @@ namespace ProjectM
 			Actor actor = Globals.Instance.PlayerManager.GetMainPlayer();
 			PlayerPropertyPvp pp = actor.m_property.m_PvpPro;
 			
-			SilverChange(info.silver);
+			SilverChange((int)actor.m_property.m_mainPro.m_silver + info.silver);
 			
 			string[] dawd = new string[3];
 			dawd[0] = "1";

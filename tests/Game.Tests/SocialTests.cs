@@ -1,0 +1,140 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Group "Social": J24 friends (follows, friends, notes, strangers), J25 PVP "hegemony", J26 ranking.
+public class SocialTests : JobTest
+{
+    const string MyList = "MyConcernWnd/Draggable/List/ItemMyConcern(Clone)/", Strangers = "AddConcernWnd/Draggable/List/ItemMyConcern(Clone)/";
+
+    static PlayerPropertyFriend Friends() => Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_FriendPro;
+
+    GameServer.Player Server(int id)
+    {
+        lock (server.Game)
+            return server.Game.Players.First(p => p.Id == id);
+    }
+
+    // A second character on an account of its own.
+    void SecondCharacter(string account, string name)
+    {
+        Load("127.0.0.1:" + server.HttpPort);
+        Register(account, "pw1234");
+        Do("click PanelLogin/LoginBtn", "click Card1", "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn");
+    }
+
+    [Fact]
+    public void J24_FollowByIdThenFollowBackFromTheNoteMakesFriendsThenUnfollow()
+    {
+        CreateCharacter("Card0", "Liubei");
+        int liubei = Main().m_id;
+        SecondCharacter("caocao", "Caocao");
+        int caocao = Main().m_id;
+        Do("click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/AddFriendBtn", "type AddConcernWnd/Input " + liubei, "click AddConcernWnd/AddBtn");
+        Assert.Equal(Lang(128), Text("TipsUI(Clone)/Desc"));
+        Do("click SilverLessWnd/ReturnBtn", "click Tabs/MyFriendBtn");
+        Assert.Equal("Liubei", Text(MyList + "Name"));
+        Assert.Equal("[ffffff]" + Lang(8), Text(MyList + "Relation"));
+        Assert.Equal("1", Text("MyConcernWnd/Concerns"));
+
+        // Liubei, back in the game, finds the note and follows back: friends on both sides
+        Load("127.0.0.1:" + server.HttpPort);
+        Do("click LoginUI/EnterGameBtn", "click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/MessageBtn");
+        Assert.Equal("Caocao", Text("ItemSocialMessage(Clone)/Name"));
+        Assert.Equal(Lang(12), Text("ItemSocialMessage(Clone)/Desc"));
+        Do("click ItemSocialMessage(Clone)/ConcernBtn");
+        Assert.Null(GameObject.Find("ItemSocialMessage(Clone)"));
+        Assert.True(Friends().IsFriend(caocao));
+        Do("click Tabs/MyFriendBtn");
+        Assert.Equal("[ffffff]" + Lang(7), Text(MyList + "Relation"));
+        Assert.Equal(Lang(10), Text(MyList + "Tip"));
+        Assert.Equal("0/1", Text("MyConcernWnd/Friends"));
+
+        // the details, unfollow: back to an empty list; Caocao still follows Liubei
+        Do("click " + MyList + "Background");
+        Assert.Equal(caocao.ToString(), Text("FriendDetailUI(Clone)/Id"));
+        Do("click FriendDetailUI(Clone)/RemoveBtn");
+        Assert.Null(GameObject.Find("FriendDetailUI(Clone)"));
+        Assert.Null(GameObject.Find(MyList + "Name"));
+        Assert.Empty(Server(liubei).Concerns);
+        Assert.Contains(liubei, Server(caocao).Concerns);
+    }
+
+    [Fact]
+    public void J24_StrangersAndFollowByIdErrors()
+    {
+        CreateCharacter("Card2", "Sunquan");
+        Do("click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/AddFriendBtn");
+        Assert.Equal("Bandit King", Text(Strangers + "Name"));
+        Do("click AddConcernWnd/AddBtn");
+        Assert.Equal(Lang(127), Text("TipsUI(Clone)/Desc"));
+        Do("click SilverLessWnd/ReturnBtn", "type AddConcernWnd/Input 999", "click AddConcernWnd/AddBtn");
+        Assert.Equal(Lang(129), Text("TipsUI(Clone)/Desc"));
+        Assert.Empty(Friends().m_ConcernList);
+        Assert.True(GameObject.Find("AddConcernWnd/AddBtn").GetComponent<UIButton>().isEnabled);
+
+        // a stranger followed from the list leaves it; following again is refused before asking the server
+        int bandit = Friends().m_Strangers.Values.First(p => p.name == "Bandit King").id;
+        Do("click SilverLessWnd/ReturnBtn", "click " + Strangers + "AddConcernWnd/ConcernBtn");
+        Assert.Equal(Lang(128), Text("TipsUI(Clone)/Desc"));
+        Assert.Equal("Rebel Chief", Text(Strangers + "Name"));
+        Assert.Equal(new[] { bandit }, ServerPlayer().Concerns);
+        Do("click SilverLessWnd/ReturnBtn", "type AddConcernWnd/Input " + bandit, "click AddConcernWnd/AddBtn");
+        Assert.Equal(Lang(136), Text("TipsUI(Clone)/Desc"));
+        Do("click SilverLessWnd/ReturnBtn", "type AddConcernWnd/Input " + Main().m_id, "click AddConcernWnd/AddBtn");
+        Assert.Null(GameObject.Find("TipsUI(Clone)"));
+        Do("click Tabs/MyFriendBtn");
+        Assert.Equal("[ff3030]" + Lang(11), Text(MyList + "Tip"));
+        Assert.Equal("0/0", Text("MyConcernWnd/Friends"));
+    }
+
+    [Fact]
+    public void J26_RankingShowsOwnPlaceAndThePlayersByPvpRank()
+    {
+        CreateCharacter("Card1", "Zhouyu");
+        Do("click Panel-FuncBtn/Wnd/PvpBtn", "click RankingBtn");
+        Assert.Null(GameObject.Find("PVPUI(Clone)"));
+        Assert.Equal(Lang(215) + "3", Text("RankUI(Clone)/Wnd/YouRank"));
+        Transform rows = GameObject.Find("RankUI(Clone)/Wnd/Draggable/List").transform;
+        Assert.Equal(3, rows.childCount);
+        Assert.Equal(new[] { "Rebel Chief", "Bandit King", "Zhouyu" }, Enumerable.Range(0, 3).Select(i => rows.GetChild(i).Find("Name").GetComponent<UILabel>().text));
+        Assert.Equal(Globals.Instance.PVPManager.GetPvpData(1).m_title, rows.GetChild(0).Find("Title").GetComponent<UILabel>().text);
+        Assert.Equal(2, rows.GetChild(0).Find("Rank").childCount);
+        Assert.NotNull(rows.GetChild(2).Find("Crown/Crown3(Clone)"));
+        Do("click RankUI(Clone)/Wnd/PVPBtn");
+        Assert.NotNull(GameObject.Find("PVPUI(Clone)/MainPageWnd"));
+    }
+
+    [Fact]
+    public void J25_DailyPayOnceAndRefreshesFreeThenForGold()
+    {
+        CreateCharacter("Card0", "Machao");
+        Do("wait 1"); // the accumulated-login gift lands first
+        GameServer.Player p = ServerPlayer();
+        long silver = Main().m_silver;
+        Do("click Panel-FuncBtn/Wnd/PvpBtn");
+        Assert.Equal("0/100", Text("MainPageWnd/Exp/Label"));
+        Assert.Equal("Bandit King", Text("Targets/0/Name"));
+        Do("click PayBtn", "wait 5");
+        Assert.Equal(Lang(185).Replace("{0}", Lang(23) + "1000"), Text("TipsUI(Clone)/Desc"));
+        Assert.Equal(silver + 1000, Main().m_silver);
+        Assert.Equal(p.Silver, Main().m_silver);
+        Do("click SilverLessWnd/ReturnBtn");
+        Assert.False(GameObject.Find("PayBtn").GetComponent<UIButton>().isEnabled);
+
+        // two free refreshes a day at VIP 0, then each costs gold (pvpcostsConfig)
+        for (int i = 0; i < 2; i++)
+        {
+            Do("click RefreshBtn");
+            Assert.Equal(Lang(77).Replace("{0}", (2 - i).ToString()), Text("TipsUI(Clone)/Desc"));
+            Do("click EnergyLessWnd/ConfirmBtn");
+        }
+        Assert.Equal(2, p.RefreshCount);
+        Assert.Equal(100, Main().m_gold1 + Main().m_gold2);
+        int price = Globals.Instance.OtherDataManager.GetPvpCostDataByTimes(3).m_BuyPrice;
+        Do("click RefreshBtn", "click PvPRefreshCostWnd/ConfirmBtn");
+        Assert.Equal(3, Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_PvpPro.m_RefreshHegemonyCount);
+        Assert.Equal(100 - price, p.Gold);
+        Assert.Equal(p.Gold, Main().m_gold1 + Main().m_gold2);
+    }
+}
