@@ -39,7 +39,7 @@ public class SocialTests : JobTest
 
         // Liubei, back in the game, finds the note and follows back: friends on both sides
         Load("127.0.0.1:" + server.HttpPort);
-        Do("click LoginUI/EnterGameBtn", "click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/MessageBtn");
+        Do("click LoginUI/EnterGameBtn", "wait 1", "click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/MessageBtn");
         Assert.Equal("Caocao", Text("ItemSocialMessage(Clone)/Name"));
         Assert.Equal(Lang(12), Text("ItemSocialMessage(Clone)/Desc"));
         Do("click ItemSocialMessage(Clone)/ConcernBtn");
@@ -136,5 +136,29 @@ public class SocialTests : JobTest
         Assert.Equal(3, Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_PvpPro.m_RefreshHegemonyCount);
         Assert.Equal(100 - price, p.Gold);
         Assert.Equal(p.Gold, Main().m_gold1 + Main().m_gold2);
+    }
+
+    [Fact]
+    public void J25_WithoutTokensOrGoldNeitherFightNorPaidRefreshIsAsked()
+    {
+        CreateCharacter("Card1", "Dongzhuo");
+        Do("wait 1");
+        GameServer.Player p = ServerPlayer();
+        lock (server.Game)
+        {
+            p.Token = 0;
+            p.Gold1 = p.Gold2 = 0;
+        }
+        Load("127.0.0.1:" + server.HttpPort);
+        Do("click LoginUI/EnterGameBtn", "wait 1", "click Panel-FuncBtn/Wnd/PvpBtn", "click Targets/0", "click BattleSandboxWnd/BattleBtn");
+        Assert.Equal(Lang(79).Replace("{0}", "20"), Text("TipsUI(Clone)/Desc"));
+        Do("click EnergyLessWnd/ConfirmBtn");
+        Assert.Equal(Lang(69), Text("TipsUI(Clone)/Desc"));
+        Do("click GlodNotEnoughWnd/ReturnBtn", "click BattleSandboxWnd/CancelBtn");
+        // PVPUI asks for the price of the next refresh even while it is free
+        Do("click RefreshBtn", "click EnergyLessWnd/ConfirmBtn");
+        Assert.Equal(Lang(69), Text("TipsUI(Clone)/Desc"));
+        Assert.Null(GameObject.Find("BattleSceneUI(Clone)"));
+        Assert.Equal((0, 0, 0), (p.Token, p.Gold, p.RefreshCount));
     }
 }
