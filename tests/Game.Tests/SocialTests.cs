@@ -16,11 +16,17 @@ public class SocialTests : JobTest
     }
 
     // A second character on an account of its own.
-    void SecondCharacter(string account, string name)
+    void SecondCharacter(string account, string card, string name)
     {
         Load("127.0.0.1:" + server.HttpPort);
         Register(account, "pw1234");
-        Do("click PanelLogin/LoginBtn", "click Card1", "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn");
+        Do("click PanelLogin/LoginBtn", "click " + card, "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn", "wait 1");
+    }
+
+    void WaitFor(string path)
+    {
+        for (int i = 0; i < 120 && GameObject.Find(path) == null; i++)
+            Do("wait 0.5");
     }
 
     [Fact]
@@ -28,7 +34,7 @@ public class SocialTests : JobTest
     {
         CreateCharacter("Card0", "Liubei");
         int liubei = Main().m_id;
-        SecondCharacter("caocao", "Caocao");
+        SecondCharacter("caocao", "Card1", "Caocao");
         int caocao = Main().m_id;
         Do("click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/AddFriendBtn", "type AddConcernWnd/Input " + liubei, "click AddConcernWnd/AddBtn");
         Assert.Equal(Lang(128), Text("TipsUI(Clone)/Desc"));
@@ -103,6 +109,40 @@ public class SocialTests : JobTest
         Assert.NotNull(rows.GetChild(2).Find("Crown/Crown3(Clone)"));
         Do("click RankUI(Clone)/Wnd/PVPBtn");
         Assert.NotNull(GameObject.Find("PVPUI(Clone)/MainPageWnd"));
+    }
+
+    [Fact]
+    public void J25_AWonFightGivesSilverAndRankExpThenTokensAreBoughtForTheStrengthFight()
+    {
+        CreateCharacter("Card0", "Zhangjue");
+        GameServer.Player foe = ServerPlayer();
+        SecondCharacter("liubiao", "Card0", "Liubiao"); // the same team, but the attacker strikes first
+        GameServer.Player p = ServerPlayer();
+        long silver = Main().m_silver;
+        PVPData rank = Globals.Instance.PVPManager.GetPvpData(foe.RankLv - 1);
+        int silverWon = (int)(foe.Power * rank.m_silverFactor), expWon = (int)(foe.Power * rank.m_factor);
+        Do("click Panel-FuncBtn/Wnd/PvpBtn", "click Targets/0");
+        Assert.Equal(expWon + Lang(76) + "  " + silverWon + Lang(23), Text("BattleSandboxWnd/reward"));
+        Do("click BattleSandboxWnd/BattleBtn");
+        Assert.NotNull(GameObject.Find("BattleSceneUI(Clone)/Own/Slot0/ActorProto"));
+        Assert.Null(GameObject.Find("PVPUI(Clone)"));
+        WaitFor("BattleResultUI(Clone)");
+        Assert.Equal("[00ff00]+" + silverWon, Text("PvP/Silver"));
+        Do("click PvP/LeaveBtn");
+        Assert.Equal((2, 1, expWon), (p.Token, p.TargetStatus[0], p.RankExp));
+        Assert.Equal(silver + silverWon, Main().m_silver);
+        Assert.Equal(expWon + "/" + rank.m_exp, Text("MainPageWnd/Exp/Label"));
+        Assert.NotNull(GameObject.Find("Targets/0/Panel-top/icon"));
+        Do("click Targets/0");
+        Assert.Null(GameObject.Find("BattleSandboxWnd"));
+
+        // the strength fight takes three tokens: the missing one is bought for 20 gold, then the fight runs
+        Do("click Targets/1", "click BattleSandboxWnd/StrengthBattleBtn");
+        Assert.Equal(Lang(79).Replace("{0}", "20"), Text("TipsUI(Clone)/Desc"));
+        Do("click EnergyLessWnd/ConfirmBtn");
+        WaitFor("BattleResultUI(Clone)");
+        Assert.Equal((0, 80), (p.Token, p.Gold));
+        Assert.Equal(0, Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_PvpPro.m_Token);
     }
 
     [Fact]
