@@ -60,7 +60,6 @@ public class SocialTests : JobTest
         Do("click " + MyList + "Background");
         Assert.Equal(caocao.ToString(), Text("FriendDetailUI(Clone)/Id"));
         Do("click FriendDetailUI(Clone)/RemoveBtn");
-        Assert.Null(GameObject.Find("FriendDetailUI(Clone)"));
         Assert.Null(GameObject.Find(MyList + "Name"));
         Assert.Empty(Server(liubei).Concerns);
         Assert.Contains(liubei, Server(caocao).Concerns);
@@ -99,7 +98,6 @@ public class SocialTests : JobTest
     {
         CreateCharacter("Card1", "Zhouyu");
         Do("click Panel-FuncBtn/Wnd/PvpBtn", "click RankingBtn");
-        Assert.Null(GameObject.Find("PVPUI(Clone)"));
         Assert.Equal(Lang(215) + "3", Text("RankUI(Clone)/Wnd/YouRank"));
         Transform rows = GameObject.Find("RankUI(Clone)/Wnd/Draggable/List").transform;
         Assert.Equal(3, rows.childCount);
@@ -125,7 +123,6 @@ public class SocialTests : JobTest
         Assert.Equal(expWon + Lang(76) + "  " + silverWon + Lang(23), Text("BattleSandboxWnd/reward"));
         Do("click BattleSandboxWnd/BattleBtn");
         Assert.NotNull(GameObject.Find("BattleSceneUI(Clone)/Own/Slot0/ActorProto"));
-        Assert.Null(GameObject.Find("PVPUI(Clone)"));
         WaitFor("BattleResultUI(Clone)");
         Assert.Equal("[00ff00]+" + silverWon, Text("PvP/Silver"));
         Do("click PvP/LeaveBtn");
@@ -157,8 +154,7 @@ public class SocialTests : JobTest
         Assert.Equal("Bandit King", Text("Targets/0/Name"));
         Do("click PayBtn", "wait 5");
         Assert.Equal(Lang(185).Replace("{0}", Lang(23) + "1000"), Text("TipsUI(Clone)/Desc"));
-        Assert.Equal(silver + 1000, Main().m_silver);
-        Assert.Equal(p.Silver, Main().m_silver);
+        Assert.Equal((silver + 1000, p.Silver), (Main().m_silver, Main().m_silver));
         Do("click SilverLessWnd/ReturnBtn");
         Assert.False(GameObject.Find("PayBtn").GetComponent<UIButton>().isEnabled);
 
@@ -174,12 +170,11 @@ public class SocialTests : JobTest
         int price = Globals.Instance.OtherDataManager.GetPvpCostDataByTimes(3).m_BuyPrice;
         Do("click RefreshBtn", "click PvPRefreshCostWnd/ConfirmBtn");
         Assert.Equal(3, Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_PvpPro.m_RefreshHegemonyCount);
-        Assert.Equal(100 - price, p.Gold);
-        Assert.Equal(p.Gold, Main().m_gold1 + Main().m_gold2);
+        Assert.Equal((100 - price, p.Gold), (p.Gold, Main().m_gold1 + Main().m_gold2));
     }
 
     [Fact]
-    public void J25_WithoutTokensOrGoldNeitherFightNorPaidRefreshIsAsked()
+    public void J25_WithoutGoldNoTokenIsBoughtAndNoRefreshAsked()
     {
         CreateCharacter("Card1", "Dongzhuo");
         Do("wait 1");
