@@ -21,6 +21,7 @@ namespace GameServer
         readonly Dictionary<string, Account> logins = new Dictionary<string, Account>();
         readonly Dictionary<string, long> loginExpire = new Dictionary<string, long>();
         readonly List<Player> players = new List<Player>();
+        public IEnumerable<Player> Players => players;
         int nextUser = 1001, nextPlayer = 1;
         long nextMail = 1;
 
@@ -308,6 +309,8 @@ namespace GameServer
             s.Send(MessageType.S2C_ENTER_GAME, new EnterGameRetProto { result = 0, errmsg = "", enterGameChar = CharProto(p) });
             s.Send(MessageType.S2C_SYNC_SERVER_TIME_2_CLIENT, new LongValueProto { value = Player.Now });
             s.Send(MessageType.S2C_FRIEND_INIT, Briefs(p, p.Concerns.Select(Find).Where(q => q != null)));
+            foreach (Player q in players.Where(q => q.Session != null && q != p && q.Concerns.Contains(p.Id) && p.Concerns.Contains(q.Id)))
+                s.Send(MessageType.S2C_FRIEND_ON, Int(q.Id)); // friends already online
             s.Send(MessageType.S2C_STRANGERS_INIT, Briefs(p, players.Where(q => q != p && !p.Concerns.Contains(q.Id)).OrderBy(q => Math.Abs(q.Level - p.Level)).Take(10)));
             s.Send(MessageType.S2C_MAIL_NUM, MailNum(p));
             foreach (NoteProto note in p.Notes)
@@ -920,6 +923,7 @@ namespace GameServer
             else
             {
                 p.Send(MessageType.S2C_CONCERN_INIT, Briefs(p, new[] { q }));
+                SendNote(p, id); // "followed you", so q can follow back
             }
         }
 
@@ -1004,13 +1008,15 @@ namespace GameServer
             p.Send(MessageType.S2C_PVP_TARGET_STATUS_CHANGE, new VariableValueProto { id = slot, value = 1 });
             Silver(p, reply.silver);
             p.RankExp += reply.rankExp;
+            int rank = p.RankLv;
             if (p.RankLv < Config.Ranks.Count && p.RankExp >= Config.Rank(p.RankLv).exp)
             {
                 p.RankExp -= Config.Rank(p.RankLv).exp;
                 p.RankLv++;
             }
             p.Send(MessageType.S2C_RANK_EXP_CHANGE, Int(p.RankExp));
-            p.Send(MessageType.S2C_RANK_LEVEL_CHANGE, Int(p.RankLv));
+            if (p.RankLv != rank)
+                p.Send(MessageType.S2C_RANK_LEVEL_CHANGE, Int(p.RankLv)); // a rank-up (PVPUI shares it)
             if (box != null)
                 GiveCard(p, box.Id, 1);
         }
@@ -1051,15 +1057,13 @@ namespace GameServer
             p.Send(MessageType.S2C_PVP_REFRESH_COUNT_CHANGE, new CountChangeProto { count = p.RefreshCount, lastday = p.RefreshDay });
         }
 
-        // Daily pay: the rank's silver (PvpConfig). PvpGetpay hands HegemonyGetPayProto.silver to SilverChange, so it carries the new total.
+        // Daily pay: the rank's silver (PvpConfig), once a day; PvpGetpay adds it and shows it.
         void PvpPay(Player p)
         {
-            if (p.PayDay < Player.Today)
-            {
-                p.PayDay = Player.Today;
-                p.Silver += Config.Rank(p.RankLv).silver;
-            }
-            p.Send(MessageType.S2C_PVP_PAY, new HegemonyGetPayProto { lastHegemonyPayDay = p.PayDay, silver = (int)p.Silver, gold = 0 });
+            if (p.PayDay >= Player.Today) { p.Send(MessageType.S2C_SILVER_CHANGE, Int((int)p.Silver)); return; }
+            p.PayDay = Player.Today;
+            p.Silver += Config.Rank(p.RankLv).silver;
+            p.Send(MessageType.S2C_PVP_PAY, new HegemonyGetPayProto { lastHegemonyPayDay = p.PayDay, silver = Config.Rank(p.RankLv).silver, gold = 0 });
         }
 
         // Tokens up to num at 20 gold each (PVPUI.DoConfirm).
