@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -131,7 +130,7 @@ namespace ProjectM.Network
         private static readonly Client instance = new Client();
         private static readonly MySerializer serializer = new MySerializer();
 
-        private readonly ConcurrentQueue<ProtoMessage> received = new ConcurrentQueue<ProtoMessage>();
+        private readonly Queue<ProtoMessage> received = new Queue<ProtoMessage>();
         private readonly object sendLock = new object();
         private TcpClient tcp;
         private NetworkStream stream;
@@ -187,8 +186,10 @@ namespace ProjectM.Network
         // The next whole message from the server, or null when nothing is waiting.
         public ProtoMessage Receive()
         {
-            ProtoMessage msg;
-            return received.TryDequeue(out msg) ? msg : null;
+            lock (received)
+            {
+                return received.Count > 0 ? received.Dequeue() : null;
+            }
         }
 
         public void Close()
@@ -204,12 +205,18 @@ namespace ProjectM.Network
 
         private void ReadLoop(TcpClient client, NetworkStream s)
         {
+            // What the server sent together (the answers to one request) is handed out together.
+            List<ProtoMessage> batch = new List<ProtoMessage>();
             try
             {
                 ProtoMessage msg;
                 while ((msg = Read(s)) != null)
                 {
-                    received.Enqueue(msg);
+                    batch.Add(msg);
+                    if (!s.DataAvailable)
+                    {
+                        Hand(batch);
+                    }
                 }
             }
             catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is ProtoException)
@@ -219,8 +226,18 @@ namespace ProjectM.Network
             if (tcp == client)
             {
                 Close();
-                received.Enqueue(new ProtoMessage((int)MessageType.ServerDisconnect, null));
+                batch.Add(new ProtoMessage((int)MessageType.ServerDisconnect, null));
+                Hand(batch);
             }
+        }
+
+        private void Hand(List<ProtoMessage> batch)
+        {
+            lock (received)
+            {
+                batch.ForEach(received.Enqueue);
+            }
+            batch.Clear();
         }
 
         public static void Write(Stream s, ProtoMessage msg)
