@@ -12,7 +12,7 @@ namespace GameServer
 {
     public class Game
     {
-        const int BossActivity = 2, LevelActivity = 3, TokenPrice = 20, CapeHours = 8;
+        const int BossActivity = 2, LevelActivity = 3, TokenPrice = 20;
         static readonly int[] LevelGoals = { 5, 10, 20 };
         readonly Server server;
         readonly Random random = new Random();
@@ -190,15 +190,15 @@ namespace GameServer
                     p.GuideStep = v;
                     p.Send(MessageType.S2C_NEW_GUIDE_STEP, Int(v));
                     break;
-                case ProtoIndexes.C2S_BARRACK_DEPLOY: p.Barrack = Deploy(p, p.Barrack, values, MessageType.S2C_BASE_BARRACK_INFO); break;
-                case ProtoIndexes.C2S_ORDNANCE_DEPLOY: p.Ordnance = Deploy(p, p.Ordnance, values, MessageType.S2C_BASE_ORDNANCE_INFO); break;
-                case ProtoIndexes.C2S_COUNCIL_DEPLOY: p.Council = Deploy(p, p.Council, values, MessageType.S2C_BASE_COUNCIL_INFO); break;
-                case ProtoIndexes.C2S_WALL_DEPLOY: p.Training = Deploy(p, p.Training, values, MessageType.S2C_BASE_WALL_INFO); break;
+                case ProtoIndexes.C2S_BARRACK_DEPLOY: p.Barrack = Deploy(p, p.Barrack, values, l => l.barrackSlotNum, MessageType.S2C_BASE_BARRACK_INFO); break;
+                case ProtoIndexes.C2S_ORDNANCE_DEPLOY: p.Ordnance = Deploy(p, p.Ordnance, values, l => l.ordnanceSlotNum, MessageType.S2C_BASE_ORDNANCE_INFO); break;
+                case ProtoIndexes.C2S_COUNCIL_DEPLOY: p.Council = Deploy(p, p.Council, values, l => l.councilSlotNum, MessageType.S2C_BASE_COUNCIL_INFO); break;
+                case ProtoIndexes.C2S_WALL_DEPLOY: p.Training = Deploy(p, p.Training, values, l => l.wallSlotNum, MessageType.S2C_BASE_WALL_INFO); break;
                 case ProtoIndexes.C2S_MINE_DEPLOY:
-                    if (p.MineIncome > 0)
-                        HarvestMine(p);
+                    Silver(p, p.MineIncome); // what the mine dug so far is paid; the new cards dig from now
                     p.MineStart = Player.Now;
-                    p.Mine = Deploy(p, p.Mine, values, MessageType.S2C_BASE_MINE_INFO);
+                    p.Send(MessageType.S2C_BASE_MINE_INCOME_INFO, MineIncome(p));
+                    p.Mine = Deploy(p, p.Mine, values, l => l.mineSlotNum, MessageType.S2C_BASE_MINE_INFO);
                     break;
                 case ProtoIndexes.C2S_MINE_INCOME: p.Send(MessageType.S2C_BASE_MINE_INCOME_INFO, MineIncome(p)); break;
                 case ProtoIndexes.C2S_HARVEST_MINE_INCOME: HarvestMine(p); break;
@@ -307,6 +307,7 @@ namespace GameServer
                 NewTargets(p);
             s.Send(MessageType.S2C_ENTER_GAME, new EnterGameRetProto { result = 0, errmsg = "", enterGameChar = CharProto(p) });
             s.Send(MessageType.S2C_SYNC_SERVER_TIME_2_CLIENT, new LongValueProto { value = Player.Now });
+            s.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); // the beach-head page shows the capes held
             s.Send(MessageType.S2C_FRIEND_INIT, Briefs(p, p.Concerns.Select(Find).Where(q => q != null)));
             s.Send(MessageType.S2C_STRANGERS_INIT, Briefs(p, players.Where(q => q != p && !p.Concerns.Contains(q.Id)).OrderBy(q => Math.Abs(q.Level - p.Level)).Take(10)));
             s.Send(MessageType.S2C_MAIL_NUM, MailNum(p));
@@ -1071,9 +1072,10 @@ namespace GameServer
 
         // ---------------------------------------------------------------- beach-head
 
-        List<int> Deploy(Player p, List<int> old, List<int> ids, MessageType reply)
+        // Cards into a building: owned, not feed cards, not in the team or another building, no more than the level's slots; else it stays as it was.
+        List<int> Deploy(Player p, List<int> old, List<int> ids, Func<LevelConfig, int> slots, MessageType reply)
         {
-            bool ok = ids.All(id => p.GetCard(id) != null && (old.Contains(id) || !p.InBuilding(id)));
+            bool ok = ids.Count <= p.BuildingSlots(slots) && ids.All(id => p.GetCard(id) != null && p.GetCard(id).Id < 100000 && !p.Slots.ContainsValue(id) && (old.Contains(id) || !p.InBuilding(id)));
             List<int> now = ok ? ids : old;
             p.Send(reply, Player.Ints(now));
             return now;
@@ -1092,52 +1094,65 @@ namespace GameServer
             p.Send(MessageType.S2C_BASE_MINE_INCOME_INFO, MineIncome(p));
         }
 
+        // A cape is held 48 hours; its silver is counted in 10-minute slots, 0.3 of its production a slot (BeachHeadOccupyUI).
+        const long CapeTime = 48 * 3600000L, CapeSlot = 600000;
+
+        // The lord's cape on q while it holds q: not freed, not past its time.
+        static Cape HeldCape(Player q) => q.King != null ? q.King.Capes.Find(c => c.Who == q && c.Free == 0 && Player.Now < c.Start + CapeTime) : null;
+
         OccupyProto Occupy(Player p)
         {
             OccupyProto proto = new OccupyProto();
-            Cape held = p.King != null ? p.King.Capes.Find(c => c.Who == p) : null;
+            Cape held = HeldCape(p);
             if (held != null)
                 proto.king = p.OccupyItem(new Cape { Who = p.King, Start = held.Start, Free = held.Free, Production = held.Production });
             proto.capes.AddRange(p.Capes.Select(p.OccupyItem));
             return proto;
         }
 
-        // A cape yields its production an hour until its free time; harvesting frees it.
+        // The held player got away (resisted, or another lord took him): the cape stays with its lord, freed, until harvested.
+        void Release(Cape cape)
+        {
+            Player lord = cape.Who.King;
+            cape.Free = Player.Now;
+            cape.Who.King = null;
+            lord.Send(MessageType.S2C_BASE_ADD_CAPECOLLINSON, lord.OccupyItem(cape));
+        }
+
+        // Harvesting a cape (at any time) pays its silver so far and ends it; a player still held is free.
         void HarvestCape(Player p, int id)
         {
             Cape cape = p.Capes.Find(c => c.Who.Id == id);
             if (cape == null) { p.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); return; }
-            Silver(p, (Math.Min(Player.Now, cape.Free) - cape.Start) * cape.Production / 3600000);
-            Free(cape.Who);
-        }
-
-        // The holder loses the cape, the held player is free.
-        void Free(Player q)
-        {
-            if (q.King == null)
-                return;
-            q.King.Capes.RemoveAll(c => c.Who == q);
-            q.King.Send(MessageType.S2C_BASE_FREE_CAPECOLLINSON, Int(q.Id));
-            q.King = null;
-            q.Send(MessageType.S2C_BASE_FREE);
+            long slots = Math.Min(CapeTime, (cape.Free != 0 ? cape.Free : Player.Now) - cape.Start) / CapeSlot;
+            Silver(p, (int)(cape.Production * slots * 0.3));
+            if (HeldCape(cape.Who) == cape)
+            {
+                cape.Who.King = null;
+                cape.Who.Send(MessageType.S2C_BASE_FREE);
+            }
+            p.Capes.Remove(cape);
+            p.Send(MessageType.S2C_BASE_FREE_CAPECOLLINSON, Int(id));
         }
 
         void BaseTargets(Player p)
         {
             BaseTargetsProto proto = new BaseTargetsProto { targetsCreateTime = Player.Now };
-            foreach (Player q in players.Where(q => q != p && q != p.King && q.Team.Count > 0 && !p.Capes.Any(c => c.Who == q)).OrderBy(q => Math.Abs(q.Level - p.Level)).Take(10))
+            Cape held = HeldCape(p);
+            foreach (Player q in players.Where(q => q != p && !(held != null && q == p.King) && q.Team.Count > 0 && !p.Capes.Any(c => c.Who == q)).OrderBy(q => Math.Abs(q.Level - p.Level)).Take(10))
             {
                 Card leader = q.LeaderCard;
-                proto.targets.Add(new BaseTargetProto { name = q.Name, id = q.Id, level = q.Level, rank = q.RankLv, hasKing = q.King != null, leaderCardId = leader.Id, leaderCardLevel = leader.Level });
+                proto.targets.Add(new BaseTargetProto { name = q.Name, id = q.Id, level = q.Level, rank = q.RankLv, hasKing = HeldCape(q) != null, leaderCardId = leader.Id, leaderCardLevel = leader.Level });
             }
             p.Send(MessageType.S2C_BASE_TARGET_INFO, proto);
         }
 
-        // Attack (1 token): a win takes the target as a cape for 8 hours, from whoever held it.
+        // Conquest (1 token; two capes at most, as the occupation page shows): a win takes the target as a cape, from whoever held it.
         void BaseAttack(Player p, int targetId)
         {
             Player q = Find(targetId);
-            if (q == null || q == p || q == p.King || p.Capes.Any(c => c.Who == q) || q.Team.Count == 0) { p.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); return; }
+            Cape held = HeldCape(p);
+            if (q == null || q == p || held != null && q == p.King || p.Capes.Count >= 2 || p.Capes.Any(c => c.Who == q) || q.Team.Count == 0) { p.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); return; }
             if (!SpendTokens(p, 1))
                 return;
             BattleResultProto result = Fight(p, q, false);
@@ -1145,25 +1160,30 @@ namespace GameServer
             p.Send(MessageType.S2C_BASE_RESIATANCE_RESULT, result);
             if (result.winner != 0)
                 return;
-            Free(q);
-            Cape cape = new Cape { Who = q, Start = Player.Now, Free = Player.Now + CapeHours * 3600000L, Production = 100 * q.Level };
+            Cape old = HeldCape(q);
+            if (old != null)
+                Release(old);
+            Cape cape = new Cape { Who = q, Start = Player.Now, Production = 20 * q.Level };
             p.Capes.Add(cape);
             q.King = p;
             p.Send(MessageType.S2C_BASE_ADD_CAPECOLLINSON, p.OccupyItem(cape));
             AddMail(q, "Captured", p.Name + " has taken your beach-head. Resist to win it back.", null);
         }
 
-        // Resist the holder (1 or 3 tokens, 3 = stimulated); a win frees the player.
+        // Resist the lord (1 or 3 tokens, 3 = stimulated); a win frees the player.
         void Resist(Player p, int tokens)
         {
-            if (p.King == null) { p.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); return; }
+            Cape held = HeldCape(p);
+            if (held == null) { p.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); return; }
             if (!SpendTokens(p, tokens))
                 return;
             BattleResultProto result = Fight(p, p.King, tokens == 3);
             p.Send(MessageType.S2C_TOKEN_CHANGE, Int(p.Token));
             p.Send(MessageType.S2C_BASE_RESIATANCE_START, new BaseResistanceBattleResultProto { battleResult = result, stimulated = tokens == 3 });
-            if (result.winner == 0)
-                Free(p);
+            if (result.winner != 0)
+                return;
+            Release(held);
+            p.Send(MessageType.S2C_BASE_FREE);
         }
     }
 }

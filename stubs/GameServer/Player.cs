@@ -201,10 +201,13 @@ namespace GameServer
             }
         }
 
-        // Silver an hour from the cards in the mine.
-        public int MineRate => Mine.Select(GetCard).Where(c => c != null).Sum(c => c.Price / 10);
+        // Silver an hour, as BeachHeadMineUI shows it: 3 a player level and each mine card's leadership times its level; full after 8 hours.
+        public int MineRate => 3 * Level + Mine.Select(GetCard).Where(c => c != null).Sum(c => c.Data.leadership * c.Level);
 
-        public int MineIncome => Mine.Count == 0 ? 0 : (int)(Math.Min(Now - MineStart, 24 * 3600000L) * MineRate / 3600000);
+        public int MineIncome => (int)(Math.Min(Now - MineStart, 8 * 3600000L) * MineRate / 3600000);
+
+        // The slots a building has at the player's level (LevelConfig).
+        public int BuildingSlots(Func<LevelConfig, int> slots) => slots(Config.Levels[Math.Clamp(Level, 1, Config.Levels.Count) - 1]);
 
         public void Send(int type, ProtoBuf.IExtensible data)
         {
