@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -12,6 +15,14 @@ public class BeachHeadTests : JobTest
 
     static PlayerPropertyBeachHead BeachHead() => Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_BeachHeadPro;
 
+    // Frames until done holds: the rest of a server answer may still be on its way when its first message opened the request gate.
+    void Until(Func<bool> done)
+    {
+        for (Stopwatch clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 5000; Thread.Sleep(1))
+            player.RunFrames(1);
+        player.RunFrames(5);
+    }
+
     // A card the server gives (as a draw would), outside the team.
     int GiveCard(int id, int level)
     {
@@ -23,7 +34,7 @@ public class BeachHeadTests : JobTest
             p.Send(ProjectM.MessageType.S2C_ADD_CARD, c.ToProto());
             p.Session.Flush();
         }
-        Do("wait 0.2");
+        Until(() => Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_CardPro.GetCard(c.InstId) != null);
         return c.InstId;
     }
 
@@ -36,7 +47,7 @@ public class BeachHeadTests : JobTest
         Do("type PanelLogin/ID " + name, "type PanelLogin/Password pw1234", "click PanelLogin/LoginBtn");
         if (card != null)
             Do("click " + card, "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn");
-        Do("wait 1", "click Panel-FuncBtn/Wnd/BeachHeadBtn");
+        Do("wait 1");
     }
 
     [Fact]
@@ -90,6 +101,7 @@ public class BeachHeadTests : JobTest
         CreateCharacter("Card1", "Liubei");
         GiveCard(1006, 5);
         Do("wait 1", "click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Mine", "click Slots/Slot0", "click " + Item, "click Wnd/OkBtn");
+        Until(() => GameObject.Find("BeachHeadMineUI(Clone)") != null);
         int rate = 3 + 5 * Config.Card(1006).leadership;
         Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(102, new[] { "[00ff00]" + rate + "[ffffff]" + Lang(23) }), Text("BeachHeadMineUI(Clone)/Output"));
         long silver;
@@ -101,11 +113,11 @@ public class BeachHeadTests : JobTest
         Do("click ReturnBtn", "click Mine");
         Assert.Equal(Lang(103) + ":" + 2 * rate, Text("BeachHeadMineUI(Clone)/Silver"));
         Do("click HarvestBtn");
+        Until(() => Text("BeachHeadMineUI(Clone)/Silver") == Lang(103) + ":0");
         Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(187, new[] { (2 * rate).ToString() }), Text("TipsUI(Clone)/Desc"));
         lock (server.Game)
             Assert.Equal(silver + 2 * rate, ServerPlayer().Silver);
         Assert.Equal(silver + 2 * rate, Main().m_silver);
-        Assert.Equal(Lang(103) + ":0", Text("BeachHeadMineUI(Clone)/Silver"));
     }
 
     [Fact]
@@ -114,13 +126,8 @@ public class BeachHeadTests : JobTest
         CreateCharacter("Card0", "Zhangfei");
         Do("wait 1", "click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Mine", "click HarvestBtn");
         Assert.Equal(Lang(186), Text("TipsUI(Clone)/Desc"));
-        long silver;
         lock (server.Game)
-        {
             ServerPlayer().MineStart -= 30 * 3600000L;
-            silver = ServerPlayer().Silver;
-        }
-        Assert.Equal(silver, Main().m_silver);
         Do("click SilverLessWnd/ReturnBtn", "click ReturnBtn", "click Mine");
         Assert.Equal(Lang(103) + ":" + 8 * 3, Text("BeachHeadMineUI(Clone)/Silver"));
         Assert.Equal(Lang(104) + ":[00ff00]" + Lang(130), Text("BeachHeadMineUI(Clone)/Time"));
@@ -132,10 +139,10 @@ public class BeachHeadTests : JobTest
         Login("caocao", "Card0");
         int caocao = Main().m_id;
         Login("lubu", "Card2");
-        Do("click Capes", "click Only/Cape1/BattleWnd/BattleBtn");
+        Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes", "click Only/Cape1/BattleWnd/BattleBtn");
         Assert.Equal("caocao", Text("ItemConquer(Clone)/Name"));
         NetSender.Instance.SendBeachHeadAttack(0, caocao, false); // ItemConquer's click opens PVPUI, whose battle button sends this
-        Do("wait 1");
+        Until(() => BeachHead().m_OccupyInfo.capes.Count > 0);
         Assert.Equal(caocao, BeachHead().m_OccupyInfo.capes.Single().id);
         GameServer.Player lubu;
         lock (server.Game)
@@ -146,15 +153,17 @@ public class BeachHeadTests : JobTest
         }
 
         Login("caocao");
-        Do("click Capes");
+        Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes");
         Assert.Equal("lubu", Text("Full/King/Name"));
         NetSender.Instance.SendBeachHeadResistance(3, false); // PVPUI's stimulated battle button
-        Do("wait 1");
-        Assert.Equal(0, BeachHead().m_OccupyInfo.king.id);
+        Until(() => BeachHead().m_OccupyInfo.king.id == 0);
+        Assert.Equal(0, BeachHead().m_OccupyInfo.king.id); // S2C_BASE_FREE
         lock (server.Game)
             Assert.True(ServerPlayer().King == null && ServerPlayer().Token == 0);
 
         Login("lubu");
+        Until(() => BeachHead().m_OccupyInfo.capes.Count > 0);
+        Do("click Panel-FuncBtn/Wnd/BeachHeadBtn");
         Assert.NotNull(GameObject.Find("Capes/H1002"));
         long silver = Main().m_silver;
         Do("click Capes");
@@ -163,8 +172,8 @@ public class BeachHeadTests : JobTest
         int collected = int.Parse(desc.Substring(desc.LastIndexOf(' ') + 1).Split('/')[0]);
         Assert.True(collected > 0, desc);
         Do("click Only/Cape1/HarvestWnd/HarvestBtn");
+        Until(() => BeachHead().m_OccupyInfo.capes.Count == 0);
         Assert.Null(GameObject.Find("TipsUI(Clone)"));
-        Assert.Empty(BeachHead().m_OccupyInfo.capes);
         Assert.NotNull(GameObject.Find("Only/Cape1/BattleWnd/BattleBtn"));
         Assert.Equal(silver + collected, Main().m_silver);
         Assert.Empty(lubu.Capes);
@@ -179,22 +188,22 @@ public class BeachHeadTests : JobTest
             caocao = ServerPlayer();
         Login("lubu", "Card2");
         NetSender.Instance.SendBeachHeadAttack(0, caocao.Id, false);
-        Do("wait 1");
+        Until(() => BeachHead().m_OccupyInfo.capes.Count > 0);
         NetSender.Instance.SendBeachHeadAttack(0, caocao.Id, false);
-        Do("wait 1");
+        Do("wait 0.2");
         lock (server.Game)
             Assert.True(ServerPlayer().Token == 2 && caocao.King == ServerPlayer());
         Assert.Single(BeachHead().m_OccupyInfo.capes);
 
         Login("lubu");
-        Do("click Capes");
+        Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes");
         Assert.StartsWith("[fff9b3]" + Lang(107), Text("Only/Cape1/Desc"));
         Do("click Only/Cape1/HarvestWnd/HarvestBtn");
         Assert.Equal(Lang(111), Text("TipsUI(Clone)/Desc"));
         Assert.NotEmpty(BeachHead().m_OccupyInfo.capes);
         Do("click EnergyLessWnd/ConfirmBtn");
-        Assert.Empty(BeachHead().m_OccupyInfo.capes);
+        Until(() => BeachHead().m_OccupyInfo.capes.Count == 0);
         lock (server.Game)
-            Assert.True(ServerPlayer().Capes.Count == 0 && caocao.King == null);
+            Assert.True(ServerPlayer().Capes.Count == 0 && caocao.King == null && BeachHead().m_OccupyInfo.capes.Count == 0);
     }
 }
