@@ -143,6 +143,7 @@ public class UIFilledSprite : UISprite
 
 public class UIAtlas : MonoBehaviour
 {
+    [System.Serializable]
     public class Sprite
     {
         public string name = "";

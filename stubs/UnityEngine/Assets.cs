@@ -219,7 +219,7 @@ namespace UnityEngine
                     string inner = raw.Substring(1, raw.Length - 2);
                     if (inner.Trim().Length > 0) foreach (string part in Split(inner)) items.Add(Value(part.Trim(), et, root));
                 }
-                else for (int i = int.Parse(raw); i > 0; i--) items.Add(et.IsValueType ? Activator.CreateInstance(et) : null);
+                else for (int i = int.Parse(raw); i > 0; i--) items.Add(et.IsValueType ? Activator.CreateInstance(et) : Plain(et, 0));
                 if (type.IsArray)
                 {
                     Array a = Array.CreateInstance(et, items.Count);
@@ -290,12 +290,25 @@ namespace UnityEngine
                 {
                     if (!(f.GetValue(c) as Object)) f.SetValue(c, Blank(c.gameObject, f.Name, t));
                 }
+                else if (f.GetValue(c) == null) f.SetValue(c, Plain(t, 0));
                 else if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()) && f.GetValue(c) is Array a)
                 {
                     for (int i = 0; i < a.Length; i++)
                         if (!(a.GetValue(i) as Object)) a.SetValue(Blank(c.gameObject, f.Name + i, t.GetElementType()), i);
                 }
             }
+        }
+
+        // As Unity deserializes them, a [Serializable] plain class is never null: a new one, its null arrays empty, its plain classes new.
+        static object Plain(Type t, int depth)
+        {
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+            bool list = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+            if (depth > 3 || !list && (!t.IsClass || !t.IsSerializable || t.Assembly == typeof(object).Assembly || typeof(Object).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)) return null;
+            object o = Activator.CreateInstance(t);
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.GetValue(o) == null && (f.FieldType.IsArray || f.FieldType.IsClass)) f.SetValue(o, Plain(f.FieldType, depth + 1));
+            return o;
         }
 
         static bool GameScript(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly.GetName().Name != "UnityEngine" && t.Assembly.GetName().Name != "Plugins";

@@ -21,6 +21,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
+        internal Material() { }  // a blank one: an asset placeholder of a prefab
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; color = source.color; name = source.name; }
         public Shader shader { get; set; }
