@@ -283,7 +283,7 @@ namespace GameServer
             return proto;
         }
 
-        // Elite stages can be played 3 times a day.
+        // Elite stages can be played twice a day (ItemBattle shows the tries left of 2).
         public int BigLeftTimes(int stageId)
         {
             if (BigDay != Today)
@@ -292,7 +292,7 @@ namespace GameServer
                 BigLeft.Clear();
             }
             int left;
-            return BigLeft.TryGetValue(stageId, out left) ? left : 3;
+            return BigLeft.TryGetValue(stageId, out left) ? left : 2;
         }
 
         // Boss activity stages can be played 3 times a day.

@@ -45,7 +45,7 @@ public class LevelupUI : CommonUI
 		DescLabel.text = Globals.Instance.LangManager.GetStringWithArgs(49, args);
 		m_StrLabel.text = Globals.Instance.LangManager.GetString(25) + "\n" + Globals.Instance.LangManager.GetString(160) + "\n" + Globals.Instance.LangManager.GetString(148);
 		string text = energy.ToString();
-		VipData vipData = Globals.Instance.OtherDataManager.GetVipData(mainPro.m_VipInfo.level - 1);
+		VipData vipData = Globals.Instance.OtherDataManager.GetVipData(mainPro.m_VipInfo.level);
 		LevelData levelData = Globals.Instance.LevelManager.GetLevelData(curLevel - 1);
 		if (levelData != null)
 		{

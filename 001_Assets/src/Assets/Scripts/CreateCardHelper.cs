@@ -1,5 +1,6 @@
 // The game's own CreateCardHelper (missing from the first commit): card pictures. A card is an object named after its icon
-// with the frame of its troop type and star ("Sprite") and the card's art on it ("Sprite/card"), as the screens look them up.
+// with the frame of its troop type and star ("Sprite"), the card's art, star frame and troop icon on it ("Sprite/card",
+// "Sprite/frame", "Sprite/typeIcon"), as the screens look them up.
 using UnityEngine;
 
 public class CreateCardHelper
@@ -10,6 +11,8 @@ public class CreateCardHelper
         GameObject frame = IconManager.Icon("Sprite", "CardFrame" + cardType + star);
         frame.transform.parent = go.transform;
         IconManager.Icon("card", icon).transform.parent = frame.transform;
+        IconManager.Icon("frame", "CardStar" + star).transform.parent = frame.transform;
+        IconManager.Icon("typeIcon", "CardType" + cardType).transform.parent = frame.transform;
         return go;
     }
 

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The battle jobs from the start: J16 stage battles (normal and elite, waves, revive, leave, rewards, level-up), J17 auto battle
+// and speed-up, J30 the new-player guide; the rules and error paths they rest on.
+public class BattleTests : JobTest
+{
+    const string Scene = "BattleSceneUI(Clone)", StartBtn = Scene + "/StartBtn";
+
+    // Frames until the object is active (or gone): the waves of a battle take game time, and the server's answers real time.
+    void Until(string path, bool active = true)
+    {
+        for (float t = 0; t < 60 && (GameObject.Find(path) != null) != active; t += 0.5f)
+            Do("wait 0.5");
+        Assert.True((GameObject.Find(path) != null) == active, path + (active ? " not shown" : " still shown"));
+    }
+
+    // From the main page: the stage list (elite or normal), a section, a stage row, the first helper, the team, fight.
+    void EnterStage(string stageRow, bool elite = false)
+    {
+        Do("click Panel-FuncBtn/Wnd/BattleBtn");
+        if (elite)
+            Do("click EliteBtn");
+        Do("click Item0", "click " + stageRow, "click Friend0", "click Panel-Battle(Clone)/Wnd/Team/StartBtn");
+        Until(StartBtn);
+    }
+
+    // One wave: start it when the button shows, until the battle has begun.
+    void Fight()
+    {
+        Until(StartBtn);
+        Do("click " + StartBtn);
+        Until(StartBtn, false);
+    }
+
+    // A new character with the Archer, played again after a change of its state on the server (a fresh login shows it;
+    // today's login gifts taken, so that no gift window opens).
+    GameServer.Player Character(System.Action<GameServer.Player> change)
+    {
+        CreateCharacter("Card1", "Liubei");
+        GameServer.Player p = ServerPlayer();
+        change(p);
+        p.CumReward = 0;
+        p.ConsFlag = 1;
+        Load("127.0.0.1:" + server.HttpPort, true);
+        Do("click LoginUI/EnterGameBtn");
+        return p;
+    }
+
+    [Fact]
+    public void J16_ClearsANormalStageWaveByWaveTakesItsRewardsAndLevelsUp()
+    {
+        GameServer.Player p = Character(q => q.Exp = 70);
+        long silver = p.Silver;
+        int energy = p.Energy;
+        EnterStage("Battle2");
+        Assert.Equal("Archer", Text(Scene + "/Own/Slot0/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.Equal("Rider", Text(Scene + "/Own/Slot5/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.Equal("Recruit", Text(Scene + "/Enemy/Slot0/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.Equal(energy - 2, p.Energy);
+        Fight();
+        Fight();
+        Assert.Equal(2, p.Stage.BattleId);
+        Fight();
+        Until("LevelupUI(Clone)");
+        Assert.Equal("200", Text("BattleBalanceUI/Silver"));
+        Assert.Equal("40", Text("BattleBalanceUI/ExpGot"));
+        Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(49, new[] { "2" }), Text("LevelupUI(Clone)/Desc"));
+        Assert.Equal(silver + 200, p.Silver);
+        Assert.Equal((2, 10), (p.Level, p.Exp));
+        Assert.Equal(1, p.NormalStage);
+        Assert.Null(p.Stage);
+        Do("click LevelupUI(Clone)", "click BattleBalanceUI/QuitBtn");
+        Assert.Equal("Follow Bandit King? Followed players help you in battle.", Text("AddConcernUI(Clone)/Desc"));
+        Do("click AddConcernUI(Clone)/ConcernBtn", "wait 1");
+        Assert.Equal(new[] { "Bandit King" }, Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_FriendPro.m_ConcernList.Values.Select(b => b.name));
+        Assert.Single(p.Concerns);
+        Assert.Equal("Stage 2", Text("Panel-Battle(Clone)/Scroll/List/Battle1/Name"));
+        Assert.Equal(1, Main().m_StageInfo.currentNormalStageID);
+    }
+
+    // Stage 1 cleared, the Archer alone in the team: the elite stage's boss wave beats it and the Bandit King helping.
+    GameServer.Player LoseEliteStage(long silver)
+    {
+        GameServer.Player p = Character(q =>
+        {
+            q.NormalStage = 1;
+            q.Slots = new Dictionary<int, int> { { 0, q.Slots[0] } };
+            q.Silver = silver;
+        });
+        EnterStage("Battle1", true);
+        Assert.Equal(1, p.BigLeft[0]);
+        Fight();
+        Fight();
+        Fight();
+        Until("BattleResultUI(Clone)/Lose/LoseWnd/AgainBtn");
+        Assert.True(p.Stage.NeedRevive);
+        Do("click AgainBtn");
+        Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(54, new[] { "93" }), Text("TipsUI(Clone)/Desc"));
+        return p;
+    }
+
+    [Fact]
+    public void J16_ALostEliteWaveIsRevivedForSilverAndFoughtAgainOrLeft()
+    {
+        GameServer.Player p = LoseEliteStage(1000);
+        Do("click ReviveBtn");
+        Assert.Equal((907, 907), (p.Silver, Main().m_silver));
+        Assert.Null(GameObject.Find("BattleResultUI(Clone)"));
+        Fight();
+        Until("BattleResultUI(Clone)/Lose/LoseWnd/LeaveBtn");
+        Assert.Equal(2, p.Stage.BattleId);
+        Do("click LeaveBtn", "wait 1");
+        Assert.Null(p.Stage);
+        Assert.Equal((0, 1), (p.BigStage, p.BigLeft[0]));
+        Assert.Equal("Hard 1", Text("Panel-Battle(Clone)/Scroll/List/Battle1/Name"));
+        Assert.StartsWith(Lang(16), Text("Panel-Battle(Clone)/Scroll/List/Battle1/Times"));
+    }
+
+    [Fact]
+    public void J16_ReviveWithoutTheSilverShowsTheTipAndSpendsNothing()
+    {
+        GameServer.Player p = LoseEliteStage(50);
+        Do("click ReviveBtn");
+        Assert.Equal(Lang(68), Text("TipsUI(Clone)/Desc"));
+        Assert.Equal(50, p.Silver);
+        Assert.True(p.Stage.NeedRevive);
+    }
+}
