@@ -12,9 +12,14 @@ public class BattleTests : JobTest
     // Frames until the object is active (or gone): the waves of a battle take game time, and the server's answers real time.
     void Until(string path, bool active = true)
     {
-        for (float t = 0; t < 60 && (GameObject.Find(path) != null) != active; t += 0.5f)
+        Assert.True(Until(() => (GameObject.Find(path) != null) == active), path + (active ? " not shown" : " still shown"));
+    }
+
+    bool Until(System.Func<bool> done)
+    {
+        for (float t = 0; t < 60 && !done(); t += 0.5f)
             Do("wait 0.5");
-        Assert.True((GameObject.Find(path) != null) == active, path + (active ? " not shown" : " still shown"));
+        return done();
     }
 
     // From the main page: the stage list (elite or normal), a section, a stage row, the first helper, the team, fight.
@@ -127,5 +132,43 @@ public class BattleTests : JobTest
         Assert.Equal(Lang(68), Text("TipsUI(Clone)/Desc"));
         Assert.Equal(50, p.Silver);
         Assert.True(p.Stage.NeedRevive);
+    }
+
+    [Fact]
+    public void J17_AutoBattleAndFasterSpeedsAreGatedByLevelWithTheirTips()
+    {
+        CreateCharacter("Card1", "Liubei");
+        EnterStage("Battle2");
+        Do("click AutoBtn");
+        Assert.Equal(Lang(202), Text("TipsUI(Clone)/Desc"));
+        Assert.False(Globals.Instance.AutoBattleManager.isEnableAutoBattle());
+        Do("click SilverLessWnd/ReturnBtn", "click SpeedBtn");
+        Assert.Equal((2f, "speed2"), (Time.timeScale, GameObject.Find("SpeedBtn").GetComponent<UISprite>().spriteName));
+        Assert.Equal(1, PlayerPrefs.GetInt("SAVE_GAME_SPEED" + Main().m_id));
+        Do("click SpeedBtn");
+        Assert.Equal(Lang(203), Text("TipSpeedUp(Clone)/Desc"));
+        Assert.Equal((1f, "speed1"), (Time.timeScale, GameObject.Find("SpeedBtn").GetComponent<UISprite>().spriteName));
+        Do("click TipSpeedUp(Clone)/ReturnBtn");
+        Assert.Null(GameObject.Find("TipSpeedUp(Clone)"));
+    }
+
+    [Fact]
+    public void J17_AutoBattleFightsTheWavesAndPlaysTheStageAgainByItself()
+    {
+        GameServer.Player p = Character(q => q.Level = 15);
+        EnterStage("Battle2");
+        Do("click AutoBtn");
+        Assert.Equal("QuXiaoTuoGuan", GameObject.Find("AutoBtn").GetComponent<UISprite>().spriteName);
+        Until("BattleBalanceUI");
+        Assert.Equal(1, p.NormalStage);
+        Assert.True(Until(() => p.Stage != null && GameObject.Find(Scene + "/AutoBtn") != null), "stage 1 not entered again");
+        Assert.Equal(0, p.Stage.StageId);
+        Do("click AutoBtn");
+        Assert.False(Globals.Instance.AutoBattleManager.isEnableAutoBattle());
+        Until(StartBtn);
+        int wave = p.Stage.BattleId;
+        Do("wait 5");
+        Assert.NotNull(GameObject.Find(StartBtn));
+        Assert.Equal(wave, p.Stage.BattleId);
     }
 }
