@@ -75,11 +75,13 @@ namespace UnityEngine
     //   "text with spaces" (\" \\ \n escapes) or a bare word: a string, number, true/false or enum name;
     //   @Other/Prefab: that prefab (for a GameObject or component field: the field holds the prefab, to be instantiated);
     //   $Child/Path: the object at that path below the root ($ alone: the root), or its component of the field's type;
-    //   [a,b,...]: an array or List (elements as above); a bare number for an array or List: its length;
+    //   [a,b,...]: an array or List (elements as above); a bare number for an array or List: its length (new elements of a
+    //   [Serializable] plain class, else null);
     //   x,y[,z[,w]]: a Vector2/3/4, Quaternion, Color (r,g,b[,a]) or Rect (x,y,w,h).
     // Then every public or [SerializeField] field of a UnityEngine.Object type still null (and each null element of such an array)
     // on a component named in the file gets a blank child object named after the field (array elements: field name + index)
-    // with a component of the field's type (a GameObject field: the blank child itself; another asset type: a new empty one).
+    // with a component of the field's type (a GameObject field: the blank child itself; another asset type: a new empty one);
+    // a null field of a [Serializable] plain class, array or List gets a new, empty one, as Unity's deserializing never leaves them null.
     internal static class PrefabLoader
     {
         internal static GameObject Load(string file)
