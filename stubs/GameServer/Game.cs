@@ -23,6 +23,8 @@ namespace GameServer
         readonly List<Player> players = new List<Player>();
         int nextUser = 1001, nextPlayer = 1;
         long nextMail = 1;
+        // The new-player guide step a new character starts at (SelectRoleUI readies the tutorial battles for it); 0: none.
+        public int GuideStart = 1;
 
         public Game(Server server)
         {
@@ -252,6 +254,7 @@ namespace GameServer
             int job = create.job;
             int cardId = Config.Card(job) != null && job < 100000 ? job : pool[((job - 1) % pool.Count + pool.Count) % pool.Count].id;
             Player p = NewPlayer(name, 1);
+            p.GuideStep = GuideStart;
             p.Silver = 10000;
             p.Gold2 = 100;
             p.Slots[0] = p.AddCard(cardId, 1).InstId;

@@ -171,4 +171,55 @@ public class BattleTests : JobTest
         Assert.NotNull(GameObject.Find(StartBtn));
         Assert.Equal(wave, p.Stage.BattleId);
     }
+
+    // A new character begins the guide (step 1): its comic, Next until the comic is over.
+    GameServer.Player GuideComic()
+    {
+        server.Game.GuideStart = 1;
+        CreateCharacter("Card1", "Liubei");
+        GameServer.Player p = ServerPlayer();
+        Assert.Equal((1, 1), (p.GuideStep, Main().m_NewGuideStep));
+        Assert.Equal("Long ago, in a land at war...", Text("NewGuideUI(Clone)/Tip"));
+        Assert.Null(GameObject.Find("Panel-Maininfo"));
+        NextUntilComicEnds();
+        return p;
+    }
+
+    void NextUntilComicEnds()
+    {
+        for (int i = 0; i < 20 && GameObject.Find("IntroduceUI/NextBtn") != null; i++)
+            Do("click IntroduceUI/NextBtn");
+        Assert.Null(GameObject.Find("IntroduceUI"));
+    }
+
+    [Fact]
+    public void J30_ANewCharacterPlaysTheIntroComicAndTwoTutorialBattlesThenGoesToDraw()
+    {
+        GameServer.Player p = GuideComic();
+        Assert.Equal(2, p.GuideStep);
+        Until(Scene + "/Enemy/Slot1/ActorProto/CardIcon");
+        Assert.Equal("Recruit", Text(Scene + "/Enemy/Slot1/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.Equal("Archer", Text(Scene + "/Own/Slot0/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.True(Until(() => p.GuideStep == 3), "first tutorial battle not over");
+        Assert.True(Until(() => p.GuideStep == 4), "second tutorial battle not over");
+        Assert.Equal("The story goes on...", Text("NewGuideUI(Clone)/Tip"));
+        NextUntilComicEnds();
+        Assert.Equal((5, 5), (p.GuideStep, Main().m_NewGuideStep));
+        Assert.Equal("Draw a card to strengthen your team.", Text("NewGuideUI(Clone)/Tip"));
+        Assert.NotNull(GameObject.Find("Panel-Maininfo"));
+        Assert.Null(GameObject.Find(Scene));
+        Assert.Null(p.Stage);
+    }
+
+    [Fact]
+    public void J30_BackOnAnotherDeviceInTheGuideItsTutorialBattlesAreSkipped()
+    {
+        GameServer.Player p = GuideComic();
+        Load("127.0.0.1:" + server.HttpPort);
+        Do("click LoginUI/EnterGameBtn");
+        Assert.False(PlayerPrefs.HasKey("KDSG_LEADER_PARTY"));
+        Until("IntroduceUI");
+        Assert.Equal(4, p.GuideStep);
+        Assert.Null(GameObject.Find(Scene));
+    }
 }

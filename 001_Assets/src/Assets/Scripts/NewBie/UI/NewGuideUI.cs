@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using myth;
 
 // The new-player guide (GUI/NewGuideUI): a tip over the screens saying what to do at the current guide step, and the step's
 // scene started: the intro comic, the two tutorial battles (BattleManager.m_BattleResult), the first card draw.
@@ -66,9 +67,12 @@ public class NewGuideUI : MonoBehaviour
                 OnStep(); // no tutorial battles on this device (the role was chosen elsewhere)
                 yield break;
             }
+            BattleResultProto battle = battleMgr.m_BattleResult[index];
             gui.EnterBattleScene();
             gui.OnBattleSceneUIShow(true);
-            battleMgr.StartBattle(battleMgr.m_BattleResult[index], true, index + 1);
+            // the scene shows the team and the tutorial's enemies, then calls its guide hook: the battle is replayed
+            gui.battleSceneUI.m_OnNewGuideStep = () => battleMgr.StartBattle(battle, true, index + 1);
+            gui.battleSceneUI.OnShow(Stage(battle), true);
         }
         else if (step == StepDrawCard)
         {
@@ -79,5 +83,17 @@ public class NewGuideUI : MonoBehaviour
         {
             OnStep(); // a step this guide does not have: finish it
         }
+    }
+
+    // A tutorial battle as a stage's wave: its enemy fighters (slots 6-11) in the enemy slots.
+    static StageStateProto Stage(BattleResultProto battle)
+    {
+        StageStateProto state = new StageStateProto();
+        foreach (FighterProto f in battle.fighters)
+        {
+            if (f.id >= 6)
+                state.currentBattleEnemies.Add(new StageBattleEnemyProto { slotId = f.id, cardId = f.cardId, level = 1, isBoss = f.isBoss });
+        }
+        return state;
     }
 }
