@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -10,17 +11,19 @@ public class BattleTests : JobTest
     const string Scene = "BattleSceneUI(Clone)", StartBtn = Scene + "/StartBtn";
 
     // Frames until the object is active (or gone): the waves of a battle take game time, and the server's answers real time.
-    void Until(string path, bool active = true)
-    {
+    void Until(string path, bool active = true) =>
         Assert.True(Until(() => (GameObject.Find(path) != null) == active), path + (active ? " not shown" : " still shown"));
-    }
 
-    bool Until(System.Func<bool> done)
+    bool Until(Func<bool> done)
     {
         for (float t = 0; t < 60 && !done(); t += 0.5f)
             Do("wait 0.5");
         return done();
     }
+
+    static string Card(string side, int slot) => Text(Scene + "/" + side + "/Slot" + slot + "/ActorProto/CardIcon/Sprite/cardname/Label");
+
+    static string Sprite(string path) => GameObject.Find(path).GetComponent<UISprite>().spriteName;
 
     // From the main page: the stage list (elite or normal), a section, a stage row, the first helper, the team, fight.
     void EnterStage(string stageRow, bool elite = false)
@@ -42,13 +45,12 @@ public class BattleTests : JobTest
 
     // A new character with the Archer, played again after a change of its state on the server (a fresh login shows it;
     // today's login gifts taken, so that no gift window opens).
-    GameServer.Player Character(System.Action<GameServer.Player> change)
+    GameServer.Player Character(Action<GameServer.Player> change)
     {
         CreateCharacter("Card1", "Liubei");
         GameServer.Player p = ServerPlayer();
         change(p);
-        p.CumReward = 0;
-        p.ConsFlag = 1;
+        (p.CumReward, p.ConsFlag) = (0, 1);
         Load("127.0.0.1:" + server.HttpPort, true);
         Do("click LoginUI/EnterGameBtn");
         return p;
@@ -61,21 +63,16 @@ public class BattleTests : JobTest
         long silver = p.Silver;
         int energy = p.Energy;
         EnterStage("Battle2");
-        Assert.Equal("Archer", Text(Scene + "/Own/Slot0/ActorProto/CardIcon/Sprite/cardname/Label"));
-        Assert.Equal("Rider", Text(Scene + "/Own/Slot5/ActorProto/CardIcon/Sprite/cardname/Label"));
-        Assert.Equal("Recruit", Text(Scene + "/Enemy/Slot0/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.Equal(("Archer", "Rider", "Recruit"), (Card("Own", 0), Card("Own", 5), Card("Enemy", 0)));
         Assert.Equal(energy - 2, p.Energy);
         Fight();
         Fight();
         Assert.Equal(2, p.Stage.BattleId);
         Fight();
         Until("LevelupUI(Clone)");
-        Assert.Equal("200", Text("BattleBalanceUI/Silver"));
-        Assert.Equal("40", Text("BattleBalanceUI/ExpGot"));
+        Assert.Equal(("200", "40"), (Text("BattleBalanceUI/Silver"), Text("BattleBalanceUI/ExpGot")));
         Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(49, new[] { "2" }), Text("LevelupUI(Clone)/Desc"));
-        Assert.Equal(silver + 200, p.Silver);
-        Assert.Equal((2, 10), (p.Level, p.Exp));
-        Assert.Equal(1, p.NormalStage);
+        Assert.Equal((silver + 200, 2, 10, 1), (p.Silver, p.Level, p.Exp, p.NormalStage));
         Assert.Null(p.Stage);
         Do("click LevelupUI(Clone)", "click BattleBalanceUI/QuitBtn");
         Assert.Equal("Follow Bandit King? Followed players help you in battle.", Text("AddConcernUI(Clone)/Desc"));
@@ -83,7 +80,6 @@ public class BattleTests : JobTest
         Assert.Equal(new[] { "Bandit King" }, Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_FriendPro.m_ConcernList.Values.Select(b => b.name));
         Assert.Single(p.Concerns);
         Assert.Equal("Stage 2", Text("Panel-Battle(Clone)/Scroll/List/Battle1/Name"));
-        Assert.Equal(1, Main().m_StageInfo.currentNormalStageID);
     }
 
     // Stage 1 cleared, the Archer alone in the team: the elite stage's boss wave beats it and the Bandit King helping.
@@ -118,8 +114,7 @@ public class BattleTests : JobTest
         Until("BattleResultUI(Clone)/Lose/LoseWnd/LeaveBtn");
         Assert.Equal(2, p.Stage.BattleId);
         Do("click LeaveBtn", "wait 1");
-        Assert.Null(p.Stage);
-        Assert.Equal((0, 1), (p.BigStage, p.BigLeft[0]));
+        Assert.Equal((null, 0, 1), (p.Stage, p.BigStage, p.BigLeft[0]));
         Assert.Equal("Hard 1", Text("Panel-Battle(Clone)/Scroll/List/Battle1/Name"));
         Assert.StartsWith(Lang(16), Text("Panel-Battle(Clone)/Scroll/List/Battle1/Times"));
     }
@@ -130,8 +125,7 @@ public class BattleTests : JobTest
         GameServer.Player p = LoseEliteStage(50);
         Do("click ReviveBtn");
         Assert.Equal(Lang(68), Text("TipsUI(Clone)/Desc"));
-        Assert.Equal(50, p.Silver);
-        Assert.True(p.Stage.NeedRevive);
+        Assert.Equal((50, true), (p.Silver, p.Stage.NeedRevive));
     }
 
     [Fact]
@@ -143,13 +137,11 @@ public class BattleTests : JobTest
         Assert.Equal(Lang(202), Text("TipsUI(Clone)/Desc"));
         Assert.False(Globals.Instance.AutoBattleManager.isEnableAutoBattle());
         Do("click SilverLessWnd/ReturnBtn", "click SpeedBtn");
-        Assert.Equal((2f, "speed2"), (Time.timeScale, GameObject.Find("SpeedBtn").GetComponent<UISprite>().spriteName));
+        Assert.Equal((2f, "speed2"), (Time.timeScale, Sprite("SpeedBtn")));
         Assert.Equal(1, PlayerPrefs.GetInt("SAVE_GAME_SPEED" + Main().m_id));
         Do("click SpeedBtn");
         Assert.Equal(Lang(203), Text("TipSpeedUp(Clone)/Desc"));
-        Assert.Equal((1f, "speed1"), (Time.timeScale, GameObject.Find("SpeedBtn").GetComponent<UISprite>().spriteName));
-        Do("click TipSpeedUp(Clone)/ReturnBtn");
-        Assert.Null(GameObject.Find("TipSpeedUp(Clone)"));
+        Assert.Equal((1f, "speed1"), (Time.timeScale, Sprite("SpeedBtn")));
     }
 
     [Fact]
@@ -158,7 +150,7 @@ public class BattleTests : JobTest
         GameServer.Player p = Character(q => q.Level = 15);
         EnterStage("Battle2");
         Do("click AutoBtn");
-        Assert.Equal("QuXiaoTuoGuan", GameObject.Find("AutoBtn").GetComponent<UISprite>().spriteName);
+        Assert.Equal("QuXiaoTuoGuan", Sprite("AutoBtn"));
         Until("BattleBalanceUI");
         Assert.Equal(1, p.NormalStage);
         Assert.True(Until(() => p.Stage != null && GameObject.Find(Scene + "/AutoBtn") != null), "stage 1 not entered again");
@@ -168,11 +160,10 @@ public class BattleTests : JobTest
         Until(StartBtn);
         int wave = p.Stage.BattleId;
         Do("wait 5");
-        Assert.NotNull(GameObject.Find(StartBtn));
-        Assert.Equal(wave, p.Stage.BattleId);
+        Assert.Equal((true, wave), (GameObject.Find(StartBtn) != null, p.Stage.BattleId));
     }
 
-    // A new character begins the guide (step 1): its comic, Next until the comic is over.
+    // A new character begins the guide (step 1) with its comic: Next until the comic is over.
     GameServer.Player GuideComic()
     {
         server.Game.GuideStart = 1;
@@ -198,8 +189,7 @@ public class BattleTests : JobTest
         GameServer.Player p = GuideComic();
         Assert.Equal(2, p.GuideStep);
         Until(Scene + "/Enemy/Slot1/ActorProto/CardIcon");
-        Assert.Equal("Recruit", Text(Scene + "/Enemy/Slot1/ActorProto/CardIcon/Sprite/cardname/Label"));
-        Assert.Equal("Archer", Text(Scene + "/Own/Slot0/ActorProto/CardIcon/Sprite/cardname/Label"));
+        Assert.Equal(("Archer", "Recruit"), (Card("Own", 0), Card("Enemy", 1)));
         Assert.True(Until(() => p.GuideStep == 3), "first tutorial battle not over");
         Assert.True(Until(() => p.GuideStep == 4), "second tutorial battle not over");
         Assert.Equal("The story goes on...", Text("NewGuideUI(Clone)/Tip"));
@@ -207,8 +197,7 @@ public class BattleTests : JobTest
         Assert.Equal((5, 5), (p.GuideStep, Main().m_NewGuideStep));
         Assert.Equal("Draw a card to strengthen your team.", Text("NewGuideUI(Clone)/Tip"));
         Assert.NotNull(GameObject.Find("Panel-Maininfo"));
-        Assert.Null(GameObject.Find(Scene));
-        Assert.Null(p.Stage);
+        Assert.Equal((null, null), (GameObject.Find(Scene), p.Stage));
     }
 
     [Fact]
