@@ -24,8 +24,8 @@ namespace GameServer
         public IEnumerable<Player> Players => players;
         int nextUser = 1001, nextPlayer = 1;
         long nextMail = 1;
-        // The new-player guide step a new character starts at (SelectRoleUI readies the tutorial battles for it); 0: none.
-        public int GuideStart = 1;
+        // The new-player guide step a new character starts at (SelectRoleUI readies the tutorial battles for it); 0: none, 1 with --guide.
+        public int GuideStart;
 
         public Game(Server server)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: starts the HTTP login service and the TCP game service on 127.0.0.1.
-// dotnet run --project stubs/GameServer -- [--http 8083] [--tcp 9000]; typing stop / start closes and reopens its ports, keeping its players.
+// dotnet run --project stubs/GameServer -- [--http 8083] [--tcp 9000] [--guide] (new characters begin the new-player guide); typing stop / start closes and reopens its ports, keeping its players.
 using System;
 using System.Threading;
 
@@ -18,6 +18,8 @@ namespace GameServer
                     tcp = int.Parse(args[i + 1]);
             }
             Server server = new Server().Start(http, tcp);
+            if (Array.IndexOf(args, "--guide") >= 0)
+                server.Game.GuideStart = 1;
             Console.WriteLine("game server stand-in: http://127.0.0.1:" + server.HttpPort + "/ and tcp 127.0.0.1:" + server.TcpPort + " (type stop / start)");
             string line;
             while ((line = Console.ReadLine()) != null)

@@ -184,7 +184,7 @@ public class BattleTests : JobTest
     }
 
     [Fact]
-    public void J30_ANewCharacterPlaysTheIntroComicAndTwoTutorialBattlesThenGoesToDraw()
+    public void J30_ANewCharacterPlaysTheIntroComicAndTwoTutorialBattlesThenDrawsACard()
     {
         GameServer.Player p = GuideComic();
         Assert.Equal(2, p.GuideStep);
@@ -198,6 +198,12 @@ public class BattleTests : JobTest
         Assert.Equal("Draw a card to strengthen your team.", Text("NewGuideUI(Clone)/Tip"));
         Assert.NotNull(GameObject.Find("Panel-Maininfo"));
         Assert.Equal((null, null), (GameObject.Find(Scene), p.Stage));
+        // the guide's draw: its card shown, then back the guide is over
+        Do("wait 1", "click ItemDrawCard(Clone)/DrawBtn", "click TipsUI(Clone)/EnergyLessWnd/ConfirmBtn", "wait 4", "click DrawCardScene(Clone)", "wait 1");
+        Assert.Null(GameObject.Find("SingleCardUI(Clone)/Wnd/DrawCardWnd/DrawCardAgainBtn"));
+        Do("click SingleCardUI(Clone)/Wnd/DrawCardWnd/ReturnBtn", "wait 1");
+        Assert.Equal((0, 0), (p.GuideStep, Main().m_NewGuideStep));
+        Assert.Null(GameObject.Find("NewGuideUI(Clone)"));
     }
 
     [Fact]

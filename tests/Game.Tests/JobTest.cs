@@ -16,7 +16,6 @@ public abstract class JobTest : IDisposable
 
     protected JobTest()
     {
-        server.Game.GuideStart = 0; // the jobs begin past the new-player guide (J30's test starts it)
         Load("127.0.0.1:" + server.HttpPort);
     }
 
