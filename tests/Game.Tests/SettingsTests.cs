@@ -9,13 +9,6 @@ public class SettingsTests : JobTest
 {
     const string SettingsList = "SettingsUI(Clone)/Wnd/Draggable/List", HelpList = "HelpListWnd/Panel-ScrollList/List";
 
-    // The i-th row of a list made by code: its rows share one name, so a typed click reaches only the first; this is what a click on it sends.
-    void ClickRow(string list, int i)
-    {
-        GameObject.Find(list).transform.GetChild(i).gameObject.SendMessage("OnClick");
-        player.Settle();
-    }
-
     static string RowText(string list, int i, string child)
     {
         return GameObject.Find(list).transform.GetChild(i).Find(child).GetComponent<UILabel>().text;
