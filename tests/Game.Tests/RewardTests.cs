@@ -38,16 +38,23 @@ public class RewardTests : JobTest
         Assert.Equal("[fff900]" + stage.StageName, Label(0, "Name"));
         Assert.Equal(" [00ff00]" + Args(44, stage.NeedEnergy, 3), Label(0, "Reward"));
         int energy = Main().m_energy;
-        Do("click ItemActiveChild(Clone)");
+        Do("click ItemActiveChild(Clone)", "wait 1");
         Assert.Null(GameObject.Find("ActiveUI(Clone)"));
-        // what the battle screen (GUI/Panel-Battle) then sends: enter, with no helper
-        NetSender.Instance.SendNormalActEnterStageCmd(2, 0, 0, false);
-        player.Settle();
+        Do("click Friend0", "click Panel-Battle(Clone)/Wnd/Team/StartBtn", "wait 1");
+        Assert.NotNull(GameObject.Find("BattleSceneUI(Clone)/StartBtn"));
         GameServer.Player p = ServerPlayer();
-        Assert.Equal(2, p.Stage.StageType);
+        Assert.Equal((2, 0), (p.Stage.StageType, p.Stage.StageId));
         Assert.Equal(energy - stage.NeedEnergy, p.Energy);
         Assert.Equal(p.Energy, Main().m_energy);
         Assert.Equal(2, p.ActTriesLeft(0));
+        // its three waves fought: won, its box paid, the stage counted as cleared
+        long silver = p.Silver;
+        for (int i = 0; i < 300 && p.Stage != null; i++)
+            Do(GameObject.Find("BattleSceneUI(Clone)/StartBtn") != null ? "click BattleSceneUI(Clone)/StartBtn" : "wait 0.2");
+        Do("wait 1");
+        Assert.NotNull(GameObject.Find("BattleResultUI(Clone)/Win"));
+        Assert.Equal((silver + 100 * stage.NeedEnergy, silver + 100 * stage.NeedEnergy), (p.Silver, Main().m_silver));
+        Assert.Contains("2:0", p.ActCleared);
     }
 
     [Fact]
