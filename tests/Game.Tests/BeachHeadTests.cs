@@ -7,8 +7,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// The beach-head: J27 buildings, J28 silver mine, J29 occupation (the battle page PVPUI and the battle replay are other jobs' screens:
-// their requests are sent here as PVPUI's battle buttons send them).
+// The beach-head: J27 buildings, J28 silver mine, J29 occupation (its fights through the battle page PVPUI and the battle replay).
 public class BeachHeadTests : JobTest
 {
     const string Item = "\"ItemBeachHeadSelectCard(Clone)/Button\"";
@@ -48,6 +47,16 @@ public class BeachHeadTests : JobTest
         if (card != null)
             Do("click " + card, "click NextBtn", "type InputUserNameWnd/Name " + name, "click BeginBtn");
         Do("wait 1");
+    }
+
+    // From the beach-head's button to PVPUI, its battle button, the battle replayed, its result clicked away: back on the occupation page.
+    void Fight(string target, string battle)
+    {
+        Do("click " + target, "click " + battle);
+        Until(() => GameObject.Find("BattleResultUI(Clone)") != null);
+        Assert.NotNull(GameObject.Find("BattleResultUI(Clone)"));
+        Do("wait 3", "click BattleResultUI(Clone)", "wait 1");
+        Assert.NotNull(GameObject.Find("BeachHeadOccupyUI(Clone)"));
     }
 
     [Fact]
@@ -141,8 +150,7 @@ public class BeachHeadTests : JobTest
         Login("lubu", "Card2");
         Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes", "click Only/Cape1/BattleWnd/BattleBtn");
         Assert.Equal("caocao", Text("ItemConquer(Clone)/Name"));
-        NetSender.Instance.SendBeachHeadAttack(0, caocao, false); // ItemConquer's click opens PVPUI, whose battle button sends this
-        Until(() => BeachHead().m_OccupyInfo.capes.Count > 0);
+        Fight("\"ItemConquer(Clone)\"", "BattleSandboxWnd/BattleBtn");
         Assert.Equal(caocao, BeachHead().m_OccupyInfo.capes.Single().id);
         GameServer.Player lubu;
         lock (server.Game)
@@ -155,8 +163,7 @@ public class BeachHeadTests : JobTest
         Login("caocao");
         Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes");
         Assert.Equal("lubu", Text("Full/King/Name"));
-        NetSender.Instance.SendBeachHeadResistance(3, false); // PVPUI's stimulated battle button
-        Until(() => BeachHead().m_OccupyInfo.king.id == 0);
+        Fight("Full/King/ResistBtn", "BattleSandboxWnd/StrengthBattleBtn");
         Assert.Equal(0, BeachHead().m_OccupyInfo.king.id); // S2C_BASE_FREE
         lock (server.Game)
             Assert.True(ServerPlayer().King == null && ServerPlayer().Token == 0);
@@ -187,9 +194,9 @@ public class BeachHeadTests : JobTest
         lock (server.Game)
             caocao = ServerPlayer();
         Login("lubu", "Card2");
-        NetSender.Instance.SendBeachHeadAttack(0, caocao.Id, false);
-        Until(() => BeachHead().m_OccupyInfo.capes.Count > 0);
-        NetSender.Instance.SendBeachHeadAttack(0, caocao.Id, false);
+        Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes", "click Only/Cape1/BattleWnd/BattleBtn");
+        Fight("\"ItemConquer(Clone)\"", "BattleSandboxWnd/BattleBtn");
+        NetSender.Instance.SendBeachHeadAttack(0, caocao.Id, false); // the page offers no attack on a held cape: the server's guard
         Do("wait 0.2");
         lock (server.Game)
             Assert.True(ServerPlayer().Token == 2 && caocao.King == ServerPlayer());
