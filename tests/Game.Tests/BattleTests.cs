@@ -14,13 +14,6 @@ public class BattleTests : JobTest
     void Until(string path, bool active = true) =>
         Assert.True(Until(() => (GameObject.Find(path) != null) == active), path + (active ? " not shown" : " still shown"));
 
-    bool Until(Func<bool> done)
-    {
-        for (float t = 0; t < 60 && !done(); t += 0.5f)
-            Do("wait 0.5");
-        return done();
-    }
-
     static string Card(string side, int slot) => Text(Scene + "/" + side + "/Slot" + slot + "/ActorProto/CardIcon/Sprite/cardname/Label");
 
     static string Sprite(string path) => GameObject.Find(path).GetComponent<UISprite>().spriteName;

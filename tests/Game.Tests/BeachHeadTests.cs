@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -13,14 +11,6 @@ public class BeachHeadTests : JobTest
     const string Item = "\"ItemBeachHeadSelectCard(Clone)/Button\"";
 
     static PlayerPropertyBeachHead BeachHead() => Globals.Instance.PlayerManager.GetMainPlayer().m_property.m_BeachHeadPro;
-
-    // Frames until done holds: the rest of a server answer may still be on its way when its first message opened the request gate.
-    void Until(Func<bool> done)
-    {
-        for (Stopwatch clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 5000; Thread.Sleep(1))
-            player.RunFrames(1);
-        player.RunFrames(5);
-    }
 
     // A card the server gives (as a draw would), outside the team.
     int GiveCard(int id, int level)

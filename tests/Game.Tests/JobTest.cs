@@ -92,4 +92,12 @@ public abstract class JobTest : IDisposable
             row.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         player.Settle();
     }
+
+    // Half seconds of game time until done holds (a minute at most): battles take game time, and the server's answers real time.
+    protected bool Until(Func<bool> done)
+    {
+        for (float t = 0; t < 60 && !done(); t += 0.5f)
+            Do("wait 0.5");
+        return done();
+    }
 }
