@@ -309,6 +309,7 @@ namespace GameServer
             p.TickEnergy();
             if (p.TargetIds.Count == 0)
                 NewTargets(p);
+            s.Send(MessageType.S2C_MAIL_NUM, MailNum(p)); // before the info bar is made, which reads it then
             s.Send(MessageType.S2C_ENTER_GAME, new EnterGameRetProto { result = 0, errmsg = "", enterGameChar = CharProto(p) });
             s.Send(MessageType.S2C_SYNC_SERVER_TIME_2_CLIENT, new LongValueProto { value = Player.Now });
             s.Send(MessageType.S2C_BASE_OCCUPY_INFO, Occupy(p)); // the beach-head page shows the capes held
@@ -316,7 +317,6 @@ namespace GameServer
             foreach (Player q in players.Where(q => q.Session != null && q != p && q.Concerns.Contains(p.Id) && p.Concerns.Contains(q.Id)))
                 s.Send(MessageType.S2C_FRIEND_ON, Int(q.Id)); // friends already online
             s.Send(MessageType.S2C_STRANGERS_INIT, Briefs(p, players.Where(q => q != p && !p.Concerns.Contains(q.Id)).OrderBy(q => Math.Abs(q.Level - p.Level)).Take(10)));
-            s.Send(MessageType.S2C_MAIL_NUM, MailNum(p));
             foreach (NoteProto note in p.Notes)
                 s.Send(MessageType.S2C_COMMON_NOTE_MSG, note);
             p.Notes.Clear();
@@ -923,6 +923,11 @@ namespace GameServer
             {
                 p.Send(MessageType.S2C_CONCERN_TO_FRIEND, q.Brief(p));
                 q.Send(MessageType.S2C_CONCERN_TO_FRIEND, p.Brief(q));
+                if (q.Session != null) // each is told the other is online, as at login
+                {
+                    p.Send(MessageType.S2C_FRIEND_ON, Int(q.Id));
+                    q.Send(MessageType.S2C_FRIEND_ON, Int(p.Id));
+                }
             }
             else
             {

@@ -210,7 +210,10 @@ public class RewardTests : JobTest
     public void J23_AMailIsReadItsAttachmentTakenOnceThenItIsRemoved()
     {
         CreateCharacter("Card1", "Liubei");
-        Do("wait 1", "click Panel-Maininfo/MailBtn", "wait 1");
+        Do("wait 1");
+        Relogin(); // a later login: the bar shows the unread count with no gift to refresh it
+        Assert.Equal("1", Text("Panel-Maininfo/MailBtn/Num"));
+        Do("click Panel-Maininfo/MailBtn", "wait 1");
         Assert.Equal("Welcome", Text(Mails + "/ItemActive(Clone)/Name"));
         Assert.Equal("1", Text("List/Total"));
         Assert.Equal("unread", GameObject.Find(Mails + "/ItemActive(Clone)/Icon/UISprite").GetComponent<UISprite>().spriteName);

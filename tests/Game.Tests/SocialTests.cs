@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +38,7 @@ public class SocialTests : JobTest
         int liubei = Main().m_id;
         SecondCharacter("caocao", "Card1", "Caocao");
         int caocao = Main().m_id;
+        string session = Main().m_SessionID;
         Do("click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/AddFriendBtn", "type AddConcernWnd/Input " + liubei, "click AddConcernWnd/AddBtn");
         Assert.Equal(Lang(128), Text("TipsUI(Clone)/Desc"));
         Do("click SilverLessWnd/ReturnBtn", "click Tabs/MyFriendBtn");
@@ -43,9 +46,12 @@ public class SocialTests : JobTest
         Assert.Equal("[ffffff]" + Lang(8), Text(MyList + "Relation"));
         Assert.Equal("1", Text("MyConcernWnd/Concerns"));
 
-        // Liubei, back in the game, finds the note and follows back: friends on both sides
+        // Liubei, back in the game, finds the note and follows back while Caocao plays on another device: online friends
         Load("127.0.0.1:" + server.HttpPort);
         Do("click LoginUI/EnterGameBtn", "wait 1", "click Panel-FuncBtn/Wnd/SocialBtn", "click Tabs/MessageBtn");
+        using TcpClient other = new TcpClient("127.0.0.1", server.TcpPort);
+        ProjectM.Network.Client.Write(other.GetStream(), ProjectM.ProtoMessageBuilder.buildLogin(session));
+        Assert.True(SpinWait.SpinUntil(() => Server(caocao).Session != null, 5000));
         Assert.Equal("Caocao", Text("ItemSocialMessage(Clone)/Name"));
         Assert.Equal(Lang(12), Text("ItemSocialMessage(Clone)/Desc"));
         Do("click ItemSocialMessage(Clone)/ConcernBtn");
@@ -53,8 +59,8 @@ public class SocialTests : JobTest
         Assert.True(Friends().IsFriend(caocao));
         Do("click Tabs/MyFriendBtn");
         Assert.Equal("[ffffff]" + Lang(7), Text(MyList + "Relation"));
-        Assert.Equal(Lang(10), Text(MyList + "Tip"));
-        Assert.Equal("0/1", Text("MyConcernWnd/Friends"));
+        Assert.Equal("[fff9b3]" + Lang(9), Text(MyList + "Tip"));
+        Assert.Equal("1/1", Text("MyConcernWnd/Friends"));
 
         // the details, unfollow: back to an empty list; Caocao still follows Liubei
         Do("click " + MyList + "Background");
