@@ -197,6 +197,9 @@ public class BattleTests : JobTest
         Do("click SingleCardUI(Clone)/Wnd/DrawCardWnd/ReturnBtn", "wait 1");
         Assert.Equal((0, 0), (p.GuideStep, Main().m_NewGuideStep));
         Assert.Null(GameObject.Find("NewGuideUI(Clone)"));
+        Assert.Equal("Liubei", Text("Panel-Maininfo/Name"));
+        Assert.NotNull(GameObject.Find("Panel-FuncBtn/Wnd/MainPageBtn"));
+        Assert.Equal("H1004", Sprite("Team/Slot0/HeadIcon"));
     }
 
     [Fact]

@@ -40,9 +40,9 @@ public class BeachHeadTests : JobTest
     }
 
     // From the beach-head's button to PVPUI, its battle button, the battle replayed, its result clicked away: back on the occupation page.
-    void Fight(string target, string battle)
+    void Fight(params string[] clicks)
     {
-        Do("click " + target, "click " + battle);
+        Do(clicks.Select(c => "click " + c).ToArray());
         Until(() => GameObject.Find("BattleResultUI(Clone)") != null);
         Assert.NotNull(GameObject.Find("BattleResultUI(Clone)"));
         Do("wait 3", "click BattleResultUI(Clone)", "wait 1");
@@ -74,9 +74,8 @@ public class BeachHeadTests : JobTest
     {
         CreateCharacter("Card1", "Liubei");
         int rider = GiveCard(1006, 5);
-        Do("wait 1", "click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Ordnance", "click Slots/Slot1");
-        string[] level = { Globals.Instance.LevelManager.GetLevelData(2, BeachHeadBuildUI.BuildType.BT_Ordnance).level.ToString() };
-        Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(112, level), Text("TipsUI(Clone)/Desc"));
+        Do("wait 1", "click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Ordnance", "click Slots/Slot19");
+        Assert.Equal(Globals.Instance.LangManager.GetStringWithArgs(112, new[] { "50" }), Text("TipsUI(Clone)/Desc")); // the last slot opens at the top level
         Do("click SilverLessWnd/ReturnBtn", "click Slots/Slot0", "click " + Item, "click Wnd/OkBtn", "click ReturnBtn", "click Council", "click Slots/Slot0");
         GameObject[] items = GameObject.Find("BeachHeadSelectCard(Clone)/List").GetComponentsInChildren<ItemBeachHeadSelectCard>().Select(i => i.gameObject).ToArray();
         Assert.Equal(4, items.Length);
@@ -148,12 +147,13 @@ public class BeachHeadTests : JobTest
             lubu = ServerPlayer();
             Assert.Equal(2, lubu.Token);
             lubu.Capes[0].Start -= 3600000; // held an hour
+            server.Game.Players.First(p => p.Id == caocao).Token = 2; // the strength fight buys its third token first
         }
 
         Login("caocao");
         Do("click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Capes");
         Assert.Equal("lubu", Text("Full/King/Name"));
-        Fight("Full/King/ResistBtn", "BattleSandboxWnd/StrengthBattleBtn");
+        Fight("Full/King/ResistBtn", "BattleSandboxWnd/StrengthBattleBtn", "EnergyLessWnd/ConfirmBtn");
         Assert.Equal(0, BeachHead().m_OccupyInfo.king.id); // S2C_BASE_FREE
         lock (server.Game)
             Assert.True(ServerPlayer().King == null && ServerPlayer().Token == 0);

@@ -1067,7 +1067,7 @@ public class PVPUI : CommonUI,IObserver {
 			}
 			else if(m_iOriginFrom == 1)
 			{
-				NetSender.Instance.SendBeachHeadResistance(num, false);
+				NetSender.Instance.SendBeachHeadResistance(num, bIgnore);
 			}
 			else if(m_iOriginFrom == 2)
 			{

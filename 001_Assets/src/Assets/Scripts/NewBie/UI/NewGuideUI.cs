@@ -42,10 +42,15 @@ public class NewGuideUI : MonoBehaviour
         StartCoroutine(DoStep(step));
     }
 
-    // What the current step asked for is done.
+    // What the current step asked for is done; after the last one the player is on the main page, as after a login.
     public void OnStep()
     {
         NetSender.Instance.SendGuideNext(m_Step >= StepDrawCard ? 0 : m_Step + 1);
+        if (m_Step >= StepDrawCard)
+        {
+            Globals.Instance.GUIListener.EnterMainUI(true);
+            Globals.Instance.GUIListener.OnFirstMainPageShow(UIMainPage.MainPageType.MPT_MainPage, false);
+        }
     }
 
     // One frame later: a step arrives inside a server message's handling, while requests still wait for it.
