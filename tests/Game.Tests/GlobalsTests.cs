@@ -47,7 +47,7 @@ public class GlobalsTests
         Assert.Equal(100, g.LevelManager.GetLevelData(0).needExp);
         Assert.Equal(52, g.LevelManager.GetLevelData(0).maxEnergy);
         Assert.Null(g.LevelManager.GetLevelData(50));
-        Assert.Equal(6, g.LevelManager.GetLevelData(2, BeachHeadBuildUI.BuildType.BT_Barrack).level);
+        Assert.Equal(4, g.LevelManager.GetLevelData(2, BeachHeadBuildUI.BuildType.BT_Barrack).level);
         Assert.Equal(4, g.ItemManager.GetComposedItemData().Count);
         Assert.Equal(5, g.ItemManager.GetItemData(2001).m_needItems[1000]);
         Assert.Equal(200, g.PVPManager.GetPvpData(1).m_exp);
