@@ -62,6 +62,16 @@ public class SocialTests : JobTest
         Assert.Equal("[fff9b3]" + Lang(9), Text(MyList + "Tip"));
         Assert.Equal("1/1", Text("MyConcernWnd/Friends"));
 
+        // Caocao unfollows and follows back on the other device: Liubei's open list shows the friend once, online
+        foreach (ProjectM.ProtoIndexes cmd in new[] { ProjectM.ProtoIndexes.C2S_REMOVE_CONCERN, ProjectM.ProtoIndexes.C2S_ADD_CONCERN })
+        {
+            ProjectM.Network.Client.Write(other.GetStream(), ProjectM.ProtoMessageBuilder.buildC2SIntProto((int)cmd, liubei));
+            Assert.True(Until(() => Friends().IsFriend(caocao) == (cmd == ProjectM.ProtoIndexes.C2S_ADD_CONCERN)));
+        }
+        Do("wait 1");
+        Assert.Equal(1, GameObject.Find("MyConcernWnd/Draggable/List").transform.childCount);
+        Assert.Equal("[fff9b3]" + Lang(9), Text(MyList + "Tip"));
+
         // the details, unfollow: back to an empty list; Caocao still follows Liubei
         Do("click " + MyList + "Background");
         Assert.Equal(caocao.ToString(), Text("FriendDetailUI(Clone)/Id"));

@@ -92,7 +92,7 @@ public class PlayerPropertyFriend : MonoBehaviour
     {
         foreach (BriefPlayersInfo p in Entries(id))
             p.inGame = inGame;
-        GetComponent<Actor>().SetNotifyInfo(true, ObserverType.OT_SocialUI, (int)SocialUI.RefreshType.RT_BeFriend);
+        GetComponent<Actor>().SetNotifyInfo(true, ObserverType.OT_SocialUI, 1); // as NetReceiver's friend notices, so that those of one frame refresh once
     }
 
     public void FriendCooldown(VariableValueProto info)
