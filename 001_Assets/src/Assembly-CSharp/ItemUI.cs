@@ -71,7 +71,9 @@ public class ItemUI : CommonUI, IObserver
 		m_BtnGroup[0].isPressed = false;
 		m_BtnGroup[1].isPressed = true;
 		m_ItemCrackInfoUI.gameObject.SetActiveRecursively(state: false);
-		StartCoroutine(DoInit());
+		StopCoroutine("DoInit");
+		StopCoroutine("ClearPanelList");
+		StartCoroutine("DoInit");
 		Actor mainPlayer = Globals.Instance.PlayerManager.GetMainPlayer();
 		PlayerPropertyMain mainPro = mainPlayer.m_property.m_mainPro;
 		initTime = mainPro.CurTimeMillisecond;
@@ -79,7 +81,7 @@ public class ItemUI : CommonUI, IObserver
 
 	private IEnumerator DoInit()
 	{
-		yield return StartCoroutine(ClearPanelList());
+		yield return StartCoroutine("ClearPanelList");
 		yield return new WaitForSeconds(0.1f);
 		ItemManager iMgr = Globals.Instance.ItemManager;
 		List<ItemData> itemDatas = iMgr.GetComposedItemData();
