@@ -1639,6 +1639,10 @@ public class GUIListener : MonoBehaviour
 	IEnumerator DoOnCallNormalActivityItemListInside()
 	{
 		yield return new WaitForSeconds(.2f);
+		while(activeUI == null)
+		{
+			yield return 0;
+		}
 		activeUI.InitActivityItem(TempNormalActivityItemsProto);
 	}
 
