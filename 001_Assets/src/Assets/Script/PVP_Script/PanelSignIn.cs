@@ -67,6 +67,7 @@ public class PanelSignIn : MonoBehaviour {
 		// Error?
 		if (www.error != null) {
 			Utility.DebugLog("signin error: " + www.error, this);
+			panelLogin.loginui.showOffPanelLoading();
 		} else {
 			Utility.DebugLog("signin result: " + www.text, this);
 
