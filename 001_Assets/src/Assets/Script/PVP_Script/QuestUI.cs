@@ -60,7 +60,8 @@ public class QuestUI : CommonUI, IObserver {
 
 	public void Init(bool bNewGuide) {
 		enterTime = System.DateTime.Now;
-		StartCoroutine(DoInit(bNewGuide));
+		StopCoroutine("DoInit");
+		StartCoroutine("DoInit", bNewGuide);
 	}
 
 	private IEnumerator DoInit(bool bNewGuide) {
@@ -77,7 +78,7 @@ public class QuestUI : CommonUI, IObserver {
 		}
 
 		int index = 0;
-		foreach (KeyValuePair<int, bool> quest in pq.m_QuestList) {
+		foreach (KeyValuePair<int, bool> quest in new List<KeyValuePair<int, bool>>(pq.m_QuestList)) {
 			GameObject go = Instantiate(ItemQuestPrefab) as GameObject;
 			if (go) {
 				go.transform.parent = PanelScrollList.transform;
