@@ -70,6 +70,9 @@ public class CardGrowthTests : JobTest
         Assert.Equal("187", Text("CardLevelupUI(Clone)/ExpLabel"));
         Assert.Equal("100", Text("CardLevelupUI(Clone)/CostSilverLabel"));
         Assert.Equal("[00ff00]+2(3)", Text("CardLevelupUI(Clone)/LevelupLabel"));
+        // exactly the exp of two levels makes two levels; more than the top level needs stops there
+        CardExpManager exp = Globals.Instance.CardExpManager;
+        Assert.Equal((3, 50), (exp.GetLevelByExp(1, 0, 150), exp.GetLevelByExp(49, 0, 2000000)));
         Do("click CardLevelupUI(Clone)/StartBtn", "wait 3");
         Assert.Equal("3/30", Text("CardLevelupUI(Clone)/LevelLabel"));
         Assert.Equal((3, 37, silver - 100, false), (Cards().GetCard(archer).level, Cards().GetCard(archer).exp, Main().m_silver, Cards().m_CardList.ContainsKey(food)));

@@ -75,7 +75,7 @@ public class CardExpManager
         {
             expBalance -= (expToCurLvl - exp);
             int keylvl = lvl + 1;
-            while (expBalance > 0)
+            while (expBalance >= 0 && m_CardExpData.ContainsKey(keylvl))
             {
                 expBalance -= m_CardExpData[keylvl].m_LevelupExp;
                 destlvl++;
