@@ -116,7 +116,11 @@ public class SkillRunner_LinearProjectile : SkillRunner
 		foreach(ParticleData pd in data.m_projectileParticle)
 		{
 			if(!pd.particle)
+			{
+				if(pd.time > oldTimer && pd.time < m_timer)
+					m_projectileCount ++;
 				continue;
+			}
 			
 			if(pd.time > oldTimer && pd.time < m_timer)
 			{
