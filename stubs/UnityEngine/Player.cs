@@ -206,11 +206,13 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // No touch screen: the player's commands stand for the user's hand.
+    // No touch screen and no mouse: the player's commands stand for the user's hand.
     public static class Input
     {
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => default;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
     }
 
     public static class Screen

@@ -76,12 +76,24 @@ public class TriggerOnMouseOrTouchInput : MonoBehaviour
 		{
 			if (Input.GetTouch (0).phase == TouchPhase.Began)
 			{
-				SendMessage ("OnMouseOrTouchDown");
+				SendMessage ("OnMouseOrTouchDown", SendMessageOptions.DontRequireReceiver);
+				MouseOrTouchDownSignals.SendSignals (this);
 			}
 			else if (Input.GetTouch (0).phase == TouchPhase.Ended)
 			{
-				SendMessage ("OnMouseOrTouchUp");
+				SendMessage ("OnMouseOrTouchUp", SendMessageOptions.DontRequireReceiver);
+				MouseOrTouchUpSignals.SendSignals (this);
 			}
+		}
+		else if (Input.GetMouseButtonDown (0))
+		{
+			SendMessage ("OnMouseOrTouchDown", SendMessageOptions.DontRequireReceiver);
+			MouseOrTouchDownSignals.SendSignals (this);
+		}
+		else if (Input.GetMouseButtonUp (0))
+		{
+			SendMessage ("OnMouseOrTouchUp", SendMessageOptions.DontRequireReceiver);
+			MouseOrTouchUpSignals.SendSignals (this);
 		}
 	}
 }
