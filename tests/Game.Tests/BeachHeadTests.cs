@@ -94,6 +94,19 @@ public class BeachHeadTests : JobTest
     }
 
     [Fact]
+    public void J27_TheTeamCardsOnTheSecondPageAreRefusedToo()
+    {
+        CreateCharacter("Card1", "Liubei");
+        for (int i = 0; i < 20; i++)
+            GiveCard(1004, 1);
+        Do("wait 1", "click Panel-FuncBtn/Wnd/BeachHeadBtn", "click Barrack", "click Slots/Slot0", "click Wnd/RightBtn", "wait 1");
+        Assert.Equal("2/2", Text("Wnd/Page"));
+        ItemBeachHeadSelectCard[] items = GameObject.Find("BeachHeadSelectCard(Clone)/List").GetComponentsInChildren<ItemBeachHeadSelectCard>();
+        Assert.Equal(new[] { Lang(86), Lang(86), Lang(86) }, items.Select(i => i.transform.Find("Tips").GetComponent<UILabel>().text));
+        Assert.All(items, i => Assert.False(i.transform.Find("Button").GetComponent<BoxCollider>().enabled));
+    }
+
+    [Fact]
     public void J28_TheMineDigsSilverThatTheHarvestPays()
     {
         CreateCharacter("Card1", "Liubei");

@@ -276,8 +276,9 @@ public class BeachHeadSelectCard : CommonUI
 
 	void FillContent(int page)
 	{
+		StopCoroutine("DoFillContent");
 		ClearPanelList();
-		StartCoroutine(DoFillContent(page));
+		StartCoroutine("DoFillContent", page);
 	}
 
 	IEnumerator DoFillContent(int page)
@@ -399,7 +400,10 @@ public class BeachHeadSelectCard : CommonUI
                             else
                             {
                                 bHas = false;
-                                state = (int)ItemBeachHeadSelectCard.ItemState.IS_CanSelect;
+                                if (state == (int)ItemBeachHeadSelectCard.ItemState.IS_Selected)
+                                {
+                                    state = (int)ItemBeachHeadSelectCard.ItemState.IS_CanSelect;
+                                }
                             }
                         }
                         ItemBeachHeadSelectCard comp = obj.GetComponent<ItemBeachHeadSelectCard>();
@@ -419,6 +423,42 @@ public class BeachHeadSelectCard : CommonUI
 		if (dpanel != null)
 		{
 			dpanel.restrictWithinPanel = true;
+		}
+
+		fUpVal = 0;
+		iUpVal = 0;
+		foreach (int selId in SelectCardList)
+		{
+			CardInfo selInfo = cardPro.GetCard(selId);
+			if (selInfo == null)
+			{
+				continue;
+			}
+			CardData selData = Globals.Instance.CardManager.GetCardData(selInfo.id);
+			if (selData == null)
+			{
+				continue;
+			}
+			if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Barrack)
+			{
+				fUpVal += selInfo.level * selData.m_Ti * selData.m_LeaderShip * 0.00001f;
+			}
+			else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Ordnance)
+			{
+				fUpVal += selInfo.level * selData.m_Wu * selData.m_LeaderShip * 0.00001f;
+			}
+			else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Council)
+			{
+				iUpVal += Mathf.CeilToInt(selInfo.level * selData.m_Int * selData.m_LeaderShip * 0.003f);
+			}
+			else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Training)
+			{
+				iUpVal += Mathf.CeilToInt(selInfo.level * selData.m_Ti * selData.m_LeaderShip * 0.003f);
+			}
+			else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Mine)
+			{
+				iUpVal += selInfo.level * selData.m_LeaderShip;
+			}
 		}
 		
 		
@@ -536,7 +576,7 @@ public class BeachHeadSelectCard : CommonUI
 		{
 			if (m_Page == 1)
 			{
-				bFirst = true;
+				bFirst = false;
 			}
 			else 
 			{
