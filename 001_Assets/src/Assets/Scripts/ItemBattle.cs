@@ -14,6 +14,7 @@ public class ItemBattle : MonoBehaviour
     public UIAtlas BattleAtlas;
 
     private bool m_bLessEnergy = false;
+    private int m_NeedEnergy = 0;
     private bool m_bDisable = false;
     private bool m_bBigStage = false;
     private int m_LeftTimes = 0;
@@ -41,6 +42,7 @@ public class ItemBattle : MonoBehaviour
         Actor actor = Globals.Instance.PlayerManager.GetMainPlayer();
         PlayerPropertyMain pm = actor.m_property.m_mainPro;
         string str = string.Empty;
+        m_NeedEnergy = sd.needEnergy;
         if (pm.m_energy < sd.needEnergy) {
             str = "[ff0000]";
             m_bLessEnergy = true;
@@ -125,6 +127,7 @@ public class ItemBattle : MonoBehaviour
         PlayerPropertyMain pm = actor.m_property.m_mainPro;
 
         //体力不够
+        m_bLessEnergy = pm.m_energy < m_NeedEnergy;
         if (m_bLessEnergy) {       
             if (pm.m_EnergyInfo.count < 20) {
                 VipInfo vip = pm.m_VipInfo;
