@@ -90,6 +90,7 @@ namespace UnityEngine
             }
         }
         public bool Play() { isPlaying = true; return true; }
+        public bool IsPlaying(string name) => isPlaying && clip.name == name;
         public void Stop() => isPlaying = false;
     }
 

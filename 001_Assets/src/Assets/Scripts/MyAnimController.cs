@@ -39,8 +39,7 @@ public class MyAnimController : MonoBehaviour
         if (m_Current == null)
             return;
         AnimationState state = m_Anim[m_Current];
-        state.time += Time.deltaTime * state.speed;
-        if (m_Mode == WrapMode.Once && state.time >= state.length)
+        if (m_Mode == WrapMode.Once && (state.time >= state.length || !m_Anim.IsPlaying(m_Current)))
             PlayAnim("Idle", WrapMode.Loop);
     }
 }
