@@ -207,6 +207,23 @@ public class RewardTests : JobTest
     }
 
     [Fact]
+    public void J22_TheMainPageMarksADoneQuestOnce()
+    {
+        CreateCharacter("Card1", "Liubei");
+        Do("wait 1", "click Panel-Maininfo/MailBtn", "wait 1", "click ItemActive(Clone)", "wait 1", "click GetBtn", "click Panel-FuncBtn/Wnd/MainPageBtn", "wait 1");
+        int feed = Cards().m_CardList.Values.First(c => c.id > 100000).instId;
+        NetSender.Instance.SendCardStrengthCmd((int)Main().m_SandboxInfo.slots[0], new List<int> { feed });
+        Do("wait 1");
+        // the team sent again twice: the page is filled anew each time
+        for (int i = 0; i < 2; i++)
+        {
+            NetSender.Instance.SendSandboxChangeCmd(Main().m_SandboxInfo.slots, Main().m_SandboxInfo.leader, Main().m_SandboxInfo.friend, false);
+            Do("wait 1");
+        }
+        Assert.Single(GameObject.Find("MainPageWnd/Wnd1/QuestBtn").transform.Cast<Transform>(), t => t.GetComponent<UISprite>() != null);
+    }
+
+    [Fact]
     public void J23_AMailIsReadItsAttachmentTakenOnceThenItIsRemoved()
     {
         CreateCharacter("Card1", "Liubei");

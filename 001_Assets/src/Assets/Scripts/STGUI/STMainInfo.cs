@@ -463,6 +463,7 @@ public class UIMainPage : CommonUI, IObserver
 		int slotNum = 1;
 		foreach(KeyValuePair<int, long> list in slots)
 		{
+			if(slotNum > 4 && list.Key != leaderslot) continue;
 			CardInfo cinfo = cpp.GetCard ((int)list.Value);
 			if (cinfo != null)
 			{
@@ -527,11 +528,15 @@ public class UIMainPage : CommonUI, IObserver
 						*(1+bishanghuo+xijue));
 				}
 			}
-			if(slotNum > 4) break;
 		}
 		
 		m_Power.text = ((int)(sumpower*0.2F)).ToString();
 		
+		Transform questTf = QuestBtn.transform.Find("QuestFinish");
+		if (questTf)
+		{
+			DestroyImmediate(questTf.gameObject);
+		}
 		if (!bNewGuide)
 		{
 			if(m_MainPageType == MainPageType.MPT_MainPage && quest.HasQuestFinish())
@@ -539,6 +544,7 @@ public class UIMainPage : CommonUI, IObserver
 				UISprite sprite = NGUITools.AddSprite(QuestBtn.gameObject, m_ItemAtlas, m_ItemAtlas.spriteList[1].name);
 				if (sprite)
     			{
+    				sprite.name = "QuestFinish";
     				sprite.MakePixelPerfect();
     				sprite.transform.localPosition = new Vector3(60.0F, 0.0F, -2.0F);
     			}
