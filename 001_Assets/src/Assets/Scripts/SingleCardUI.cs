@@ -124,7 +124,7 @@ public class SingleCardUI : MonoBehaviour {
 		{
 			if( m_Page <= 0 )
 			{
-			    m_Page = m_TotalPage - 1;
+			    m_Page = m_TotalPage;
 			}
 			
 			if( m_Page > 0)
@@ -286,7 +286,7 @@ public class SingleCardUI : MonoBehaviour {
 			ShowTransformLevel(cd.m_ZhuanVal);
 			    	
 			if( cd.m_ZhuanVal > 0 )
-			    StartCoroutine(DoTransformLevelTwinkle());
+			    StartCoroutine("DoTransformLevelTwinkle");
         }
 	}
 	
@@ -503,6 +503,10 @@ public class SingleCardUI : MonoBehaviour {
 		{
 		     iconIndex = 7;
 		}
+		
+		int flagCount = FlagSlot.transform.GetChildCount();
+		for( int i = 0; i < flagCount; ++i )
+		    GameObject.Destroy(FlagSlot.transform.GetChild(i).gameObject);
 		
 		if( iconIndex != -1 )
 		{
