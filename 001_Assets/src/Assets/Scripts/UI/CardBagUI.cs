@@ -505,7 +505,7 @@ public class CardBagUI : CommonUI, IObserver
         int page1 = (count % 20 == 0) ? (count / 20) : (count / 20 + 1);
         if (page1 - 1 < page)
         {
-            page = page1 - 1;
+            page = Mathf.Max(page1 - 1, 0);
         }
         ShowPage(page,count);
 		
