@@ -26,6 +26,7 @@ public class DelayAnimStarter : MonoBehaviour
 				delayParentGo.transform.position = transform.GetChild(i).position;
 
                 transform.GetChild(i).parent = delayParentGo.transform;
+                i--;
     
                 childAnim.playAutomatically = false;
                 childAnim.Stop();
