@@ -155,8 +155,9 @@ namespace ProjectM.Network
                 return false;
             }
             tcp = client;
-            stream = client.GetStream();
-            Thread reader = new Thread(() => ReadLoop(client, stream));
+            NetworkStream s = client.GetStream();
+            stream = s;
+            Thread reader = new Thread(() => ReadLoop(client, s));
             reader.IsBackground = true;
             reader.Start();
             return true;
