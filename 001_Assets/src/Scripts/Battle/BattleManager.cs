@@ -175,8 +175,6 @@ public class BattleManager : MonoBehaviour
         if (roundIndex == 30)//battle round is over 30 that losing while enemy still alive. 
         {
             m_bSkillFinish = true;
-            battleSceneUI.m_OnBattleOver = (bOver) => { bEnd = true; };
-            battleSceneUI.BattleOver(1);
         }
 
         while (!m_bSkillFinish)
