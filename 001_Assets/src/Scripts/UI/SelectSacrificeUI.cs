@@ -60,6 +60,7 @@ public class SelectSacrificeUI : CommonUI
         {
             DragPanel.transform.localPosition = new Vector3(0f, 7f, 0f);
             m_Panel.clipRange = new Vector4(0f, -82f, m_Panel.clipRange.z, m_Panel.clipRange.w);
+            StopAllCoroutines();
             StartCoroutine(DoInit(m_InstID, m_Page + 1, CardFoodList));
         }
     }
@@ -70,6 +71,7 @@ public class SelectSacrificeUI : CommonUI
         {
             DragPanel.transform.localPosition = new Vector3(0f, 7f, 0f);
             m_Panel.clipRange = new Vector4(0f, -82f, m_Panel.clipRange.z, m_Panel.clipRange.w);
+            StopAllCoroutines();
             StartCoroutine(DoInit(m_InstID, m_Page - 1, CardFoodList));
         }
     }
@@ -187,14 +189,14 @@ public class SelectSacrificeUI : CommonUI
 
                         if (cardlist != null && cardlist.Contains(SortCardList[i].instId))
                         {
-                            //计算总的经验和银币
-                            CardExpData ced = ceMgr.GetCardExpData(SortCardList[i].level);
-                            m_ExpTotal += (int)((ced.m_TotalExp + SortCardList[i].exp) * 0.25f);
-                            int factor = (int)Globals.Instance.OtherDataManager.GetOtherData(9).m_Value;
-                            m_SilverCost += (1 + cd.m_StarLevel) * cd.m_StarLevel / 2 * factor;
-
                             if (!CardFoodList.Contains(SortCardList[i].instId))
                             {
+                                //计算总的经验和银币
+                                CardExpData ced = ceMgr.GetCardExpData(SortCardList[i].level);
+                                m_ExpTotal += (int)((ced.m_TotalExp + SortCardList[i].exp) * 0.25f);
+                                int factor = (int)Globals.Instance.OtherDataManager.GetOtherData(9).m_Value;
+                                m_SilverCost += (1 + cd.m_StarLevel) * cd.m_StarLevel / 2 * factor;
+
                                 CardFoodList.Add(SortCardList[i].instId);
                                 NotifySelect(CardFoodList.Count < 8 ? true : false);
                             }
