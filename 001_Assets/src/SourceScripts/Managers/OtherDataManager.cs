@@ -270,7 +270,7 @@ public class OtherDataManager
 						data = m_EnergyCostDatas[i-1];
 					break;
 				}
-				else if(vipLevel == cnt)
+				else if(i == cnt - 1)
 				{
 					data = m_EnergyCostDatas[cnt - 1];
 				}
