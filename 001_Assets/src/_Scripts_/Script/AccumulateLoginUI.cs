@@ -101,7 +101,7 @@ public class AccumulateLoginUI : MonoBehaviour
 		int cumulateDay = playerProMain.m_ContSign.m_CumulateNum;
 		int cumulateRewardNum = playerProMain.m_ContSign.m_CumulateRewardNum;
 		
-		int NextRewardIndex = (cumulateDay%5==0) ? cumulateDay/5-1 : cumulateDay/5;
+		int NextRewardIndex = (cumulateDay%5==0 && cumulateDay > 0) ? cumulateDay/5-1 : cumulateDay/5;
 		OnShow(NextRewardIndex, true);
 	}
 	
