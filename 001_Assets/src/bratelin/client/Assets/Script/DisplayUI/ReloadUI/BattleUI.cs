@@ -618,6 +618,8 @@ public class BattleUI : CommonUI {
 	}
 	
 	public void OnSelectFriendShow(int stageid, bool bRet, bool bNewGuide = false){
+		m_ActID = -1;
+		m_ItemID = -1;
 		List<BriefPlayersInfo> friendInfo = SelectFriendList();
 		
 		int count = friendInfo.Count;
@@ -884,6 +886,7 @@ public class BattleUI : CommonUI {
 		}
 
 		if(playerInfo==null){
+			m_PlayerInfo=null;
 			helperSkillDesc.text = string.Empty;
 			yield break;
 		}
