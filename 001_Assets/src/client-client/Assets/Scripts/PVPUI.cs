@@ -268,7 +268,7 @@ public class PVPUI : CommonUI,IObserver {
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		StartCoroutine(DoGlareSpriteShow());
+		StartCoroutine("DoGlareSpriteShow");
 		
 		yield return new WaitForSeconds(0.5f);
 		
@@ -360,7 +360,7 @@ public class PVPUI : CommonUI,IObserver {
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		StartCoroutine(DoGlareSpriteShow());
+		StartCoroutine("DoGlareSpriteShow");
 		
 		yield return new WaitForSeconds(0.5f);
 		
@@ -419,6 +419,15 @@ public class PVPUI : CommonUI,IObserver {
 	
 	void ShowToken(int tokenpoint)
 	{
+		for(int s = 0; s < TokenSlots.Length; s++)
+		{
+			for(int c = TokenSlots[s].transform.childCount - 1; c >= 0; c--)
+			{
+				UISprite old = TokenSlots[s].transform.GetChild(c).GetComponent<UISprite>();
+				if(old != null && old.spriteName == PvPAtlas.spriteList[21].name)
+					DestroyImmediate(old.gameObject);
+			}
+		}
 		for(int i = 0;i<tokenpoint;i++)
 		{
 			UISprite sprite = NGUITools.AddSprite(TokenSlots[i].gameObject, PvPAtlas, PvPAtlas.spriteList[21].name);
@@ -959,6 +968,10 @@ public class PVPUI : CommonUI,IObserver {
 							}
 						}
 					}
+					else if(mainPro.m_SandboxInfo.slots.ContainsKey(i))
+					{
+						bChanged = true;
+					}
 				}
 				
 			
@@ -980,6 +993,11 @@ public class PVPUI : CommonUI,IObserver {
 				}
 			}
 			
+		}
+		
+		if(leader != mainPro.m_SandboxInfo.leader)
+		{
+			bChanged = true;
 		}
 		
 		if(bChanged)
