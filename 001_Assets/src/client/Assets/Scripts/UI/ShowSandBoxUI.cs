@@ -125,6 +125,7 @@ public class ShowSandBoxUI : CommonUI, IObserver
         }
 
         int index = 1;
+        bool bLeaderCounted = false;
         foreach (KeyValuePair<int, long> slot in slots)
         {
             CardInfo card = playerCardPro.GetCard((int)slot.Value);
@@ -181,7 +182,9 @@ public class ShowSandBoxUI : CommonUI, IObserver
                         (life_all / 3f) * (1 + 0.005 * med.m_Ti + 0.0025 * med.m_Wu + 0.0025 * med.m_Int) * (1f + dod + ten));
                 }
             }
-            if (index > 4)
+            if (slot.Key == leader)
+                bLeaderCounted = true;
+            if (index > 4 && bLeaderCounted)
                 break;
         }
        
