@@ -1180,9 +1180,8 @@ public class BattleSceneUI : MonoBehaviour
 		
 		int index = 12;
 		
-		if( m_StageStateProto != null )
 		{
-			if( num == -1 )
+			if( num == -1 && m_StageStateProto != null )
 			{
 				if( m_StageStateProto.currentBattleId == 1 )
 				{
