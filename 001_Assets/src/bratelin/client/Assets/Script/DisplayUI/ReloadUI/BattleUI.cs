@@ -1120,6 +1120,8 @@ public class BattleUI : CommonUI {
 						(pm.m_SandboxInfo.slots.ContainsKey(i) && pm.m_SandboxInfo.slots[i] != si.m_InstID)){
 						bSendReq=true;
 					}
+				}else if(!si.bFriend && pm.m_SandboxInfo.slots.ContainsKey(i)){
+					bSendReq=true;
 				}
 				
 				if(si.bFriend){
@@ -1136,6 +1138,9 @@ public class BattleUI : CommonUI {
 			}
 		}
 		
+		if(leader != pm.m_SandboxInfo.leader){
+			bSendReq=true;
+		}
 		
 		if(bSendReq){
 			NetSender.Instance.SendSandboxChangeCmd(sandboxslot,leader,helper,false);
