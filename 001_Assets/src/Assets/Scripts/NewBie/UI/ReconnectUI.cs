@@ -31,7 +31,7 @@ public class ReconnectUI : MonoBehaviour
     public void Init()
     {
         OnLayoutShow(false,true);
-        StartCoroutine(DoLoading());
+        StartCoroutine("DoLoading");
         TipLabel.text = Globals.Instance.LangManager.GetString(135);
     }
 
@@ -63,7 +63,7 @@ public class ReconnectUI : MonoBehaviour
         OnLayoutShow(true,false);
         ReconnectBtn.gameObject.SetActiveRecursively(false);
         LoadingSprite.gameObject.active = true;
-        StartCoroutine(DoLoading());
+        StartCoroutine("DoLoading");
 
         if (Globals.Instance.GUIListener.isInBattle())
         {
