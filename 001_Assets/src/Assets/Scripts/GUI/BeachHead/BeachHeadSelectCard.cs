@@ -574,14 +574,7 @@ public class BeachHeadSelectCard : CommonUI
 	{
 		if (m_Page > 0)
 		{
-			if (m_Page == 1)
-			{
-				bFirst = false;
-			}
-			else 
-			{
-				bFirst = false;
-			}
+			bFirst = false;
 			FillContent(m_Page - 1);
 		}
 	}
