@@ -51,7 +51,7 @@ namespace GameServer
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
                     if (File.Exists(Path.Combine(d.FullName, "Game.sln")))
-                        return Path.Combine(d.FullName, "001_Assets", "src", "Assets", "Resources", "ClientProto");
+                        return Path.Combine(d.FullName, "Assets", "Resources", "ClientProto");
                 }
             }
             throw new DirectoryNotFoundException("no Game.sln above " + AppContext.BaseDirectory);

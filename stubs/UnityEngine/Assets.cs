@@ -29,10 +29,10 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".protodata" };
 
-        // The Resources folder; by default 001_Assets/src/Assets/Resources beside the Game.sln found above the current or the program's folder.
+        // The Resources folder; by default Assets/Resources beside the Game.sln found above the current or the program's folder.
         public static string Folder
         {
-            get => folder ??= Path.Combine(FindRoot(Directory.GetCurrentDirectory()) ?? FindRoot(AppContext.BaseDirectory) ?? ".", "001_Assets", "src", "Assets", "Resources");
+            get => folder ??= Path.Combine(FindRoot(Directory.GetCurrentDirectory()) ?? FindRoot(AppContext.BaseDirectory) ?? ".", "Assets", "Resources");
             set { folder = value; loaded.Clear(); }
         }
 
