@@ -359,26 +359,6 @@ public class BeachHeadSelectCard : CommonUI
                         else if (cardList.Contains(cardInfo.instId))
                         {
                             state = (int)ItemBeachHeadSelectCard.ItemState.IS_Selected;
-                            if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Barrack)
-                            {
-                                fUpVal += cardInfo.level * cd.m_Ti * cd.m_LeaderShip * 0.00001f;
-                            }
-                            else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Ordnance)
-                            {
-                                fUpVal += cardInfo.level * cd.m_Wu * cd.m_LeaderShip * 0.00001f;
-                            }
-                            else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Council)
-                            {
-                                iUpVal += Mathf.CeilToInt(cardInfo.level * cd.m_Int * cd.m_LeaderShip * 0.003f);
-                            }
-                            else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Training)
-                            {
-                                iUpVal += Mathf.CeilToInt(cardInfo.level * cd.m_Ti * cd.m_LeaderShip * 0.003f);
-                            }
-                            else if (m_BuildType == BeachHeadBuildUI.BuildType.BT_Mine)
-                            {
-                                iUpVal += cardInfo.level * cd.m_LeaderShip;
-                            }
                             bHas = true;
                         }
                         else if (beachHeadPro.HasCardInBuild(cardInfo.instId))
@@ -425,8 +405,6 @@ public class BeachHeadSelectCard : CommonUI
 			dpanel.restrictWithinPanel = true;
 		}
 
-		fUpVal = 0;
-		iUpVal = 0;
 		foreach (int selId in SelectCardList)
 		{
 			CardInfo selInfo = cardPro.GetCard(selId);
