@@ -71,12 +71,12 @@ public class NetManager : MonoBehaviour
         myHttpWebRequest.ServicePoint.Expect100Continue = false;
         myHttpWebRequest.ContentType = "application/x-www-form-urlencoded";
         myHttpWebRequest.ContentLength = buffer.Length;
-        Stream newStream = myHttpWebRequest.GetRequestStream();
-        // Send the data.
-        newStream.Write(buffer, 0, buffer.Length);
-        newStream.Close();
         try
         {
+            Stream newStream = myHttpWebRequest.GetRequestStream();
+            // Send the data.
+            newStream.Write(buffer, 0, buffer.Length);
+            newStream.Close();
             HttpWebResponse HttpWResp = (HttpWebResponse)myHttpWebRequest.GetResponse();
             Stream respStream = HttpWResp.GetResponseStream();
             StreamReader respStreamReader = new StreamReader(respStream, en);
